@@ -1,0 +1,442 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.Json;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using static TagState_v1.clsStage;
+
+namespace TagState_v1
+{
+    public partial class frmDMS : Form
+    {
+        #region WIFI SCan
+
+        async private Task<int> WiFiSensorScan(Button cntr = null)
+        {
+            if (apx.funcState(nameof(WiFiSensorScan))) return 1;
+
+            X_tagBtn.X_BackColor(btnWiFiStart, util.Colors.Green);
+            Task<bool> TaskRtn = clsCom.StartUdpQ(WiFiDataUpdate);
+            for (int i = 0; i < 10 && !clsCom.WifiOn; i++) await Task.Delay(9);
+            if (!clsCom.WifiOn) hf("WiFi loop failed to start", -1);
+
+            System.Diagnostics.Stopwatch sw = System.Diagnostics.Stopwatch.StartNew();
+            if (clsCom.NetPack != null) lblStatus2.Text = "rssi:" + clsCom.NetPack.SignalStrength;
+            while (true)
+            {
+                await Task.Delay(100);
+                if (apx.getFuncState(nameof(WiFiSensorScan)) != apx.E_FuncState.run) break;
+                if (sw.ElapsedMilliseconds > 2000)
+                {
+                    int rssi = clsCom.SigStrengthUpdate(clsCom.SSID);
+                    lblStatus2.Text = "rssi:" + rssi;
+                    sw.Restart();
+                }
+
+            }
+            return hf("", -1);
+        }
+
+        async private void btnLoopStart_Click(object sender, EventArgs e)
+        {
+            await WiFiSensorScan();
+        }
+
+        private void txtBroadcast_Click(object sender, EventArgs e)
+        {
+            clsCom.WifiTx.Enqueue(new Packet(txtBroadcast.Text, clsCom.ipBroadcast));
+        }
+
+        private void btnTxIP_Click(object sender, EventArgs e)
+        {
+            Packet pk = new Packet(txtTxIP.Text, null);
+            int indx = lsbAvail_IP.SelectedIndex;
+            if (indx == -1 && lsbAvail_IP.Items.Count > 0) indx = 0;
+            if (indx >= 0) pk.IP = ((clsCom.clsIPdic)lsbAvail_IP.Items[indx]).IP;
+            else
+            {
+                MessageBox.Show("no remote IP known");
+                return;
+            }
+            clsCom.WifiTx.Enqueue(pk);
+        }
+
+        private void btnClear_Click(object sender, EventArgs e)
+        {
+            txtFcTerm.Text = "";
+        }
+        async private void btnComWiFiAPscan_Click(object sender, EventArgs e)
+        {
+            if (apx.funcState(nameof(btnComWiFiAPscan_Click))) return;
+
+            X_tagBtn.X_BackColor(btnComWiFiAPscan, util.Colors.Yellow);
+            List<ComUtil.rtnWfiNet> lstWiFi = await ComUtil.WiFiAPscanAsync(true);
+            txtFcTerm.AppendText("\r\n");
+            foreach (var nm in lstWiFi)
+            {
+                txtAPscan.AppendText(nm.SSID + "/" + nm.BSSID + "/" + nm.SigStrengh + "\r\n");
+            }
+            X_tagBtn.X_Reset(btnComWiFiAPscan);
+            apx.setFuncState(apx.E_FuncState.off, nameof(btnComWiFiAPscan_Click));
+        }
+        #endregion  
+
+        #region WifiAsSensor
+
+        async private Task<int> WiFiStart_loop(Button cntr = null, bool wifi_Usb = true)  
+        {
+            if (apx.funcState(strWiFiStart)) return 1;
+            if (cntr != null) X_tagBtn.X_BackColor(cntr, util.Colors.Yellow);
+            btnWiFiStart.Enabled = false;
+            btnUsbConnect.Enabled = false;
+            btnFcalConnect.Enabled = false;
+
+            if (!clsCom.WifiOn) return await hg("WiFi Scan not running", -1);
+
+            TextBox[] txtWifiSnRxA = { txtWifiSnR1, txtWifiSnR2, txtWifiSnR3, txtWifiSnR4 };
+            for (int i = 0; i < dmsA.Count(); i++) 
+            {
+                dmsA[i] = new clsDMS();
+                dmsA[i].MsgBoxError = false;
+                dmsA[i].Com = new clsCom();
+                dmsA[i].Com.Connect.comType = ComUtil.eComTypes.WIFI;
+                dmsA[i].Com.Connect.IPdicVal = clsCom.SerialToIPdic(txtWifiSnRxA[i].X_toInt());
+                if (dmsA[i].Com.Connect.IPdicVal == null) dmsA[i] = null;
+            }
+
+            bool allNull = true;
+            foreach (clsDMS e in dmsA) { if (e != null) allNull = false; }
+            if(allNull) return await hg("no WiFi sensors found", -1);
+
+            for (int i = 0; i < dmsA.Count(); i++) //init all dms modules
+            {
+                G_TaskSyncA[i] = null; 
+                if(dmsA[i] != null) G_TaskSyncA[i] = dmsA[i].Sync(false);
+            }
+            await Task.WhenAll(G_TaskSyncA.Where(task => task != null)); 
+
+            cmbConfig_rowSelect.Items.Clear(); 
+            X_tagCmb.X_getTagCmb(cmbConfig_rowSelect);
+            for (int i = 0; i < dmsA.Count(); i++) //check that all modules are connected
+            {
+                cmbConfig_rowSelect.Items.Add("row " + i);
+                if (dmsA[i] == null) { continue; }
+                if (G_TaskSyncA[i].Result.er != 0) return await hg("Module connect failed (init)", -1);
+            }
+            cmbConfig_rowSelect.SelectedIndex = 0;
+
+            int conCh = cmbConfig_rowSelect.SelectedIndex;
+            G_CtoCntr_Config.init(dmsA[conCh]);
+
+            int loopRtn = await DMS_loop(cntr);
+
+            return await hg("", loopRtn);
+        }
+
+        async private void btnWifiDMStest_Click(object sender, EventArgs e)
+        {
+            await WiFiStart_loop(btnWifiSensorStart, true);
+        }
+        #endregion
+
+        private void btnSaveDefaults_Click(object sender, EventArgs e)
+        {
+            setDefaults();
+        }
+
+        async private void btnFcConnect_Click(object sender, EventArgs e)
+        {
+            await TermLoop(btnFcConnect);
+        }
+
+        private void tabWiFi_Click(object sender, EventArgs e)
+        {
+
+        }
+
+
+
+        async Task<int> FcalConnect_loop(Button cntr = null)
+        {
+            if (apx.funcState(nameof(FcalConnect_loop))) return 1;
+            if (cntr != null) X_tagBtn.X_BackColor(cntr, util.Colors.Yellow);
+            X_tagBtn.X_Reset(btnFcal_test);
+
+            Task TaskCM = null;
+
+            dmsA[0] = new clsDMS(cmbFcal_com);
+            var dmsRtn = await dmsA[0].Sync(false);
+            if (dmsRtn.er != 0) return hg("dms not responding", 1);
+
+            G_TtoLbl_Fcal = new clsDMStoControl.clsTtolabel();
+            G_TtoLbl_Fcal.setDisplayControls(tabF_Cal, "");
+
+            clsDMStoControl.clsConfigControl CtoCntr = new clsDMStoControl.clsConfigControl();
+            CtoCntr.setConfigControls(tabF_Cal, "");
+            CtoCntr.init(dmsA[0]);
+
+            G_chtFcal.DisplayCal(dmsA[0], cmbFcal_cals);
+
+            if (cntr != null) X_tagBtn.X_BackColor(cntr, util.Colors.Green);
+
+            int cnt = 0;
+            System.Diagnostics.Stopwatch sw = System.Diagnostics.Stopwatch.StartNew();
+
+            while (true)
+            {
+                if (X_tagBtn.X_Clicked(btnFcal_test))
+                {
+                    TaskCM = Calmove(btnFcal_test);
+                }
+
+                cnt++;
+                double ss = cnt / sw.Elapsed.TotalSeconds;
+                X_tagBtn.X_TextFast(lblStatus,(cnt + ":" + ss));
+
+                CtoCntr.cntrToC(dmsA[0]);
+             
+                dmsRtn = await dmsA[0].Sync(false);
+                if (dmsRtn.er != 0) return hg("dms not responding", 2);
+
+                if (dmsRtn.delta)
+                {
+                    CtoCntr.init(dmsA[0]);
+                }
+
+                if (X_tagCmb.X_Changed(cmbFcal_cals))
+                {
+                    G_chtFcal.DisplayCal(dmsA[0], cmbFcal_cals);
+                    G_chtFcal.AxisRange(0, 20d);
+                }
+
+                G_TtoLbl_Fcal.Ttocntr(dmsA[0]);
+
+                if (apx.getFuncState(nameof(FcalConnect_loop)) != apx.E_FuncState.run) break;
+            }
+            return hg("", 0);
+        }
+
+        async Task<bool> Calmove(Button btn)
+        {
+            string localName = "calmove_";
+            if (apx.funcState(localName)) return false;
+
+            clsStage stage = new clsStage();
+            X_tagBtn.X_BackColor(btn, util.Colors.Green);
+            cmbFcal_cals.Enabled = false;
+
+            if (!await stage.Init(cmbFcal_stage, clsStage.E_stageType.AIR)) return await hg(false);
+
+            dmsA[0].CalDistL = util.calArrayUOM(dmsA[0].C.uom.Val, 0, txtFcal_Range.X_toDbl("range error", 1d, 0.1, 100d), (int)txtFcal_Pnts.X_toInt("pnt cnt error", 51));
+            dmsA[0].CalConfirmErrL = new List<clsUOM.DistUOM>();
+
+            bool rtn = await stage.Home();
+            var rtnMP = MessageBox.Show("Move to end point", "", MessageBoxButtons.YesNo);
+            if (rtnMP == DialogResult.Yes)
+            {
+                clsUOM.DistUOM pnt = dmsA[0].CalDistL.Last();
+                clsUOM.DistUOM midPnt = dmsA[0].CalDistL[dmsA[0].CalDistL.Count / 2];
+
+                await stage.GotoDist(midPnt);
+                await stage.Home();
+            }
+
+            var rtnSC = MessageBox.Show("Start Cal", "", MessageBoxButtons.OKCancel);
+            if (rtnSC == DialogResult.Cancel) return await hg(false);
+
+            clsChart calCht = new clsChart(chtFCal, clsChart.E_ContextMenu.none);
+
+            List<clsT> calL = new List<clsT>();
+            clsCalTable selCal = (clsCalTable)cmbFcal_cals.SelectedItem;
+            int newCalSlot = selCal.Slot;
+            for (int pnt = 0; pnt < dmsA[0].CalDistL.Count; pnt++)
+            {
+                if (apx.getFuncState(localName) != apx.E_FuncState.run) return await hg(false);
+
+                await stage.GotoDist(dmsA[0].CalDistL[pnt]);
+                await Task.Delay((int)(txtFcal_delay.X_toDbl() * 1000));
+
+                dmsA[0].getTcal = true; //wait for req response
+                for (int i = 0; i < 99 && dmsA[0].getTcal; i++) 
+                    await Task.Delay(10);
+                if (dmsA[0].getTcal) MessageBox.Show("getTcalReq: false");
+
+                dmsA[0].getTcal = true; //wait for req response
+                for (int i = 0; i < 99 && dmsA[0].getTcal; i++) 
+                    await Task.Delay(10);
+                if (dmsA[0].getTcal) MessageBox.Show("getTcalReq: false");
+
+                dmsA[0].getTcal = true; //wait for req response
+                for (int i = 0; i < 99 && dmsA[0].getTcal; i++) 
+                    await Task.Delay(10);
+                if (dmsA[0].getTcal) MessageBox.Show("getTcalReq: false");
+
+                dmsA[0].getTcal = true;
+                for (int i = 0; i < 99 && dmsA[0].getTcal; i++) 
+                    await Task.Delay(10);
+                if (dmsA[0].getTcal) MessageBox.Show("getTcalReq: false");
+
+                clsT t = dmsA[0].Tcal;
+
+                clsUOM.DistUOM c = await stage.ReadDist();
+                t.calDist = c;
+                calL.Add(t);
+
+                txtFcal_status.Text = "cal:" + pnt;
+                txtFcal_sigSave.Text = dmsA[0].CalDistL[pnt].ToString() + " : " + t.signal + " : " + t.snr;
+
+                dmsA[0].CalNew = clsCalTable.TlistToCal(calL, newCalSlot, txtFcal_Descr.Text, 100);
+                G_chtFcal.DisplayCal(dmsA[0].CalNew);
+            }
+
+            dmsA[0].CalNew = clsCalTable.TlistToCal(calL, newCalSlot, txtFcal_Descr.Text, 100);
+            calL.Clear();
+            dmsA[0].CalConfirmL.Clear();
+            txtFcal_err.Clear();
+            for (int pnt = 1; pnt < dmsA[0].CalDistL.Count; pnt++)
+            {
+                if (apx.getFuncState(localName) != apx.E_FuncState.run) return await hg(false);
+
+                await stage.GotoDist(dmsA[0].CalDistL[pnt]);
+
+                await Task.Delay((int)(txtFcal_delay.X_toDbl() * 1000));
+
+
+                dmsA[0].getTcal = true; //wait for req response
+                for (int i = 0; i < 99 && dmsA[0].getTcal; i++) await Task.Delay(10);
+                if (dmsA[0].getTcal) MessageBox.Show("getTcalReq: false");
+
+                dmsA[0].getTcal = true; //wait for req response
+                for (int i = 0; i < 99 && dmsA[0].getTcal; i++) await Task.Delay(10);
+                if (dmsA[0].getTcal) MessageBox.Show("getTcalReq: false");
+
+                dmsA[0].getTcal = true; //wait for req response
+                for (int i = 0; i < 99 && dmsA[0].getTcal; i++) await Task.Delay(10);
+                if (dmsA[0].getTcal) MessageBox.Show("getTcalReq: false");
+
+                dmsA[0].getTcal = true; //wait for req response
+                for (int i = 0; i < 99 && dmsA[0].getTcal; i++) await Task.Delay(10);
+                if (dmsA[0].getTcal) MessageBox.Show("getTcalReq: false");
+
+                clsT t = (clsT)dmsA[0].Tcal;
+                bool rtnSig = dmsA[0].sigToDist(ref t, dmsA[0].CalNew);
+
+                clsUOM.DistUOM stageDist = await stage.ReadDist();
+                var errN = stageDist - t.distnC;
+                var err = errN;
+                txtFcal_err.AppendText(stageDist.ToStr(clsUOM.E_UOM.mm, 8) + " : " + t.distnC.ToStr(clsUOM.E_UOM.mm, 8) + " : " + err.ToStr(clsUOM.E_UOM.mm, 8) + "\r\n");
+
+                dmsA[0].CalConfirmL.Add(t);
+
+                txtFcal_status.Text = "cal:" + pnt;
+                txtFcal_sigSave.Text = dmsA[0].CalDistL[pnt].ToString() + " : " + t.signal + " : " + t.snr;
+                G_chtFcal.DisplayConfirm(dmsA[0]);
+            }
+            dmsA[0].sendNewCal = true;
+            return await hg(true);
+        }
+
+
+
+
+        async private void btnFcalConnect_Click(object sender, EventArgs e)
+        {
+
+            int rtn = await FcalConnect_loop(btnFcalConnect);
+
+        }
+
+
+
+        private void btnGraph_clear_Click(object sender, EventArgs e)
+        {
+            G_lstHistoryR1.Clear();
+            G_lstHistoryR2.Clear();
+            G_lstHistoryR3.Clear();
+            G_lstHistoryR4.Clear();
+
+        }
+
+        private void label42_Click(object sender, EventArgs e)
+        {
+            SaveFileDialog saveFileDialog = new SaveFileDialog();
+
+            // Set the title and filter for the dialog
+            saveFileDialog.Title = "Open or create a file";
+            saveFileDialog.Filter = "Text files (*.txt)|*.txt|All files (*.*)|*.*";
+            saveFileDialog.OverwritePrompt = false; // Don't overwrite if the file exists
+
+            // Show the dialog and check the result
+            if (saveFileDialog.ShowDialog() == DialogResult.OK)
+            {
+                string filePath = saveFileDialog.FileName;
+
+                System.Diagnostics.Debug.WriteLine("File selected or created: " + filePath);
+
+                // Check if the file exists, if not, create it
+                if (!File.Exists(filePath))
+                {
+                    File.WriteAllText(filePath, ""); // Create an empty file
+                    System.Diagnostics.Debug.WriteLine("New file created.");
+                }
+            }
+
+        }
+
+        private void btnMain_Menu_Click(object sender, EventArgs e)
+        {
+            bool exit = false;
+            Button press = (Button)sender;
+            Button[] btnMenu = { btnMain_Connect, btnMain_Display, btnMain_Graph, btnMain_Admin, btnMain_Exit };
+            for (int i = 0; i < btnMenu.Length; i++)
+            {
+                X_tagBtn.X_Reset(btnMenu[i]);
+                if (btnMenu[i] == press)
+                {
+                    btnMenu[i].BackColor = util.Colors.Green;
+                    if (i == 0) X_tagTab.X_findPageIndex(tabcMain, "WiFi", true);
+                    if (i == 1) X_tagTab.X_findPageIndex(tabcMain, "Display", true);
+                    if (i == 2) X_tagTab.X_findPageIndex(tabcMain, "Graph", true);
+                    if (i == 3) X_tagTab.X_findPageIndex(tabcMain, "Config", true);
+                    if (i == 4) exit = true;
+                }
+            }
+            if (exit)
+            {
+                DialogResult rt = MessageBox.Show("Exit WiFi CMS Control?", "Exit", MessageBoxButtons.OKCancel);
+                if (rt == DialogResult.OK) Application.Exit();
+            }
+        }
+
+        private void btnConfig_deskTopMode_Click(object sender, EventArgs e)
+        {
+            tblMain.Visible = !tblMain.Visible;
+        }
+
+        private void btnFcal_DA_Click(object sender, EventArgs e)
+        {
+            txtFcal_Descr.Text = "Diffuse Aluminum";
+        }
+
+        private void btnFcal_TW_Click(object sender, EventArgs e)
+        {
+            txtFcal_Descr.Text = "TBC White";
+        }
+
+        private void btnFcTerm0_Click(object sender, EventArgs e)
+        {
+
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && components != null)
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+    }
+}
