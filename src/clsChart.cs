@@ -373,7 +373,7 @@ namespace TagState_v1
 
         }
 
-        public void DisplayCal(clsCalTable calTbl, clsUOM.E_UOM uom, Control txtGain = null, Control txtRCgain = null, Control txtSlot = null, Control txtDescr = null, Control txtCh = null)
+        public void DisplayCal(clsCalTable calTbl, clsUOM.E_UOM uom = clsUOM.E_UOM.mm, Control txtGain = null, Control txtRCgain = null, Control txtSlot = null, Control txtDescr = null, Control txtCh = null)
 
         {
             if (calTbl == null || calTbl.Pnts == null)

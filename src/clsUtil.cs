@@ -429,7 +429,7 @@ namespace TagState_v1
 
         // C# version of lsplit() in dms_dd_framework
         //
-        public static List<string> lineSplit(string cmdLine)
+        public static List<string> lineSplit(this string cmdLine)
         {
             List<string> args = new List<string>();
             StringBuilder currentArg = new StringBuilder();
@@ -541,7 +541,7 @@ namespace TagState_v1
             return def;
         }
 
-        public static bool bRtn(string str, bool debugWrite = false, bool rtn = false)
+        public static bool bRtn(this string str, bool debugWrite = false, bool rtn = false)
         {
             if (debugWrite) Debug.WriteLine(str);
             else MessageBox.Show(str);
@@ -563,7 +563,7 @@ namespace TagState_v1
         }
 
         // returns true if any strings could not be converted.
-        public static bool strToIntArray_dep(string valStr, out int[] valA)
+        public static bool strToIntArray_dep(this string valStr, out int[] valA)
         {
             bool bErr = false;
             string[] strArray = util.lineSplit(valStr).ToArray();
@@ -579,7 +579,7 @@ namespace TagState_v1
             return bErr;
         }
 
-        public static bool InRange<T>(T number, T first, T second) where T : struct, IComparable<T>
+        public static bool InRange<T>(this T number, T first, T second) where T : struct, IComparable<T>
         {
             T low = (first.CompareTo(second) < 0 ? first : second);
             T high = (first.CompareTo(second) > 0 ? first : second);

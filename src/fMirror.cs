@@ -3,7 +3,7 @@ using System.CodeDom;
 using System.Windows.Forms;
 using static TagState_v1.clsKVAx;
 using static TagState_v1.util;
-using static TagState_v1.FormState_v1;
+using static TagState_v1.frmDMS;
 using System.Security.Policy;
 using TagState_v1.Properties;
 using System.IO.Pipes;

@@ -83,7 +83,7 @@ namespace TagState_v1
             tareResetFlag = true;                           //don't do it now unless sync() is in progress
         }
 
-        public async Task<(int,bool)> Sync(bool ForceInit = false, bool ForceCalLoad = false)
+        public async Task<(int er, bool delta)> Sync(bool ForceInit = false, bool ForceCalLoad = false)
         {   //This cycles through support functions, syncing changes to the DWM class data and also updating the target.
             //The main timer just calls Sync and checks which lists have updates whenever we return with CalReload.Status==0 (as CalReload.Status)
             //ForceInit will load cals and config if still connected, but not zero the powerup flag so Tag DMS is skipped
@@ -679,7 +679,7 @@ namespace TagState_v1
                             {
                                 clsCalPnt cp = new clsCalPnt();              //temp clsCalPnt structure
                                 string s1 = pnts[cnt];
-                                double d1 = util.strToDbl(s1, Rmin: double.MinValue, Rmax: double.MaxValue);
+                                double d1 = util.strToDbl(s1, min: double.MinValue, max: double.MaxValue);
                                 cp.Distance.Scalar = d1;
                                 cp.Distance.UOM = C.uom.Val;
                                 if (!double.TryParse(pnts[cnt + 1], out cp.signal))
@@ -849,7 +849,7 @@ namespace TagState_v1
         }
 
         //helper to both return and display the error message in a standard way
-        async Task<(int, bool)> gx(string str = "", int status = -1)   //we aren't going to do . status = 2)
+        async Task<(int er, bool delta)> gx(string str = "", int status = -1)   //we aren't going to do . status = 2)
         {
             if (str != "")
             {

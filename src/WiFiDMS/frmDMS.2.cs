@@ -292,7 +292,7 @@ namespace TagState_v1
                         G_chtCMS.ClearChart(); 
                         for (int r = 0; r < G_serRx.Length; r++)
                             G_chtCMS.AddSeries(G_serRx[r]);
-                        G_chtCMS.AxisRange(xMin: 0, xMax: 360, yMin: -10, yMax: 10);
+                        G_chtCMS.AxisRange(Xmin: 0, Xmax: 360, Ymin: -10, Ymax: 10);
                         // Range locked to one round, 45 degree gaps
                         chtCMS.ChartAreas[0].AxisX.Interval = 45;
                     }

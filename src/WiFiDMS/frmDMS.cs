@@ -11,6 +11,67 @@ namespace TagState_v1
 {
     public partial class frmDMS : Form
     {
+        #region fields
+        clsDMS[] dmsA = new clsDMS[4];                          //WiFi rows R1-R4; [0] is also the F_Cal DMS
+        Task<(int er, bool delta)>[] G_TaskSyncA = new Task<(int er, bool delta)>[4];
+        string strWiFiStart = nameof(WiFiStart_loop);           //funcState name of the WiFi DMS loop
+        int ConfigChannel = -1;                                 //row shown on the Config tab
+        clsDMStoControl.clsConfigControl G_CtoCntr_Config = new clsDMStoControl.clsConfigControl();
+        clsDMStoControl.clsTtolabel G_TtoLbl_Config = new clsDMStoControl.clsTtolabel();
+        clsDMStoControl.clsTtolabel G_TtoLbl_Fcal;
+        clsDMStoControl.clsTtolabel[] G_TtoLbl_displayx = new clsDMStoControl.clsTtolabel[4];
+        clsDMStoControl.clsTtolabel[] G_TtoLbl_Graphx = new clsDMStoControl.clsTtolabel[4];
+        clsChart G_chtFcal;
+        clsChart G_chtConfig;
+        clsChart G_chtCMS;
+        List<clsT> G_lstHistoryR1 = new List<clsT>();
+        List<clsT> G_lstHistoryR2 = new List<clsT>();
+        List<clsT> G_lstHistoryR3 = new List<clsT>();
+        List<clsT> G_lstHistoryR4 = new List<clsT>();
+        List<clsT>[] G_lstHistoryRx;
+        System.Windows.Forms.DataVisualization.Charting.Series[] G_serRx = new System.Windows.Forms.DataVisualization.Charting.Series[4];
+        CheckBox[] chkGraph_Rx;
+        Label[] lblDisplay_tareNx;
+        System.Collections.Concurrent.ConcurrentQueue<string> G_saveDataBuffer = new System.Collections.Concurrent.ConcurrentQueue<string>();
+        #endregion
+
+        public frmDMS()
+        {
+            InitializeComponent();
+
+            INI.getINI();
+            txtSaveDataFile.Text = INI.Vals.wDMS.saveDataFile;
+            chkSaveData.Checked = INI.Vals.wDMS.saveData;
+            chkConfigFilterDataToFile.Checked = INI.Vals.wDMS.OutOfRangeDiscard;
+            txtWifiSnR1.Text = INI.Vals.wDMS.row1Serial.ToString();
+            txtWifiSnR2.Text = INI.Vals.wDMS.row2Serial.ToString();
+            txtWifiSnR3.Text = INI.Vals.wDMS.row3Serial.ToString();
+            txtWifiSnR4.Text = INI.Vals.wDMS.row4Serial.ToString();
+
+            G_chtFcal = new clsChart(chtFCal);
+            G_chtConfig = new clsChart(chtConfig);
+            G_chtCMS = new clsChart(chtCMS);
+            G_TtoLbl_Config.setDisplayControls(tabConfig);
+            G_CtoCntr_Config.setConfigControls(tabConfig);
+
+            G_lstHistoryRx = new List<clsT>[] { G_lstHistoryR1, G_lstHistoryR2, G_lstHistoryR3, G_lstHistoryR4 };
+            chkGraph_Rx = new CheckBox[] { chkGraph_R1, chkGraph_R2, chkGraph_R3, chkGraph_R4 };
+            lblDisplay_tareNx = new Label[] { lblDisplay_tareN1, lblDisplay_tareN2, lblDisplay_tareN3, lblDisplay_tareN4 };
+            System.Drawing.Color[] serColor = { util.Colors.Red, util.Colors.Blue, util.Colors.Green, System.Drawing.Color.Orange };
+            for (int i = 0; i < dmsA.Length; i++)
+            {
+                G_TtoLbl_displayx[i] = new clsDMStoControl.clsTtolabel();
+                G_TtoLbl_displayx[i].setDisplayControls(tblDisplay, (i + 1).ToString());
+                G_TtoLbl_Graphx[i] = new clsDMStoControl.clsTtolabel();
+                G_TtoLbl_Graphx[i].setDisplayControls(tabGraph, (i + 1).ToString());
+                G_serRx[i] = clsChart.TemplatePolar("R" + (i + 1), serColor[i]);
+                lblDisplay_tareNx[i].X_getTagLbl().BtnAvail = true;   //click for tare reset
+            }
+            lblDisplay_tareN0.X_getTagLbl().BtnAvail = true;
+
+            WiFiFileSave_loop();
+        }
+
         #region WIFI SCan
 
         async private Task<int> WiFiSensorScan(Button cntr = null)
@@ -20,6 +81,7 @@ namespace TagState_v1
             X_tagBtn.X_BackColor(btnWiFiStart, util.Colors.Green);
             Task<bool> TaskRtn = clsCom.StartUdpQ(WiFiDataUpdate);
             for (int i = 0; i < 10 && !clsCom.WifiOn; i++) await Task.Delay(9);
+            int hf(string msg, int rtn) => WiFiSensorScanEnd(msg, rtn);
             if (!clsCom.WifiOn) hf("WiFi loop failed to start", -1);
 
             System.Diagnostics.Stopwatch sw = System.Diagnostics.Stopwatch.StartNew();
@@ -37,6 +99,14 @@ namespace TagState_v1
 
             }
             return hf("", -1);
+        }
+
+        private void WiFiDataUpdate()
+        {   //UI callback of clsCom.StartUdpQ: list the sensors heard
+            object sel = lsbAvail_IP.SelectedItem;
+            lsbAvail_IP.Items.Clear();
+            foreach (clsCom.clsIPdic ipd in clsCom.dicWiFiRx.Values) lsbAvail_IP.Items.Add(ipd);
+            if (sel != null && lsbAvail_IP.Items.Contains(sel)) lsbAvail_IP.SelectedItem = sel;
         }
 
         async private void btnLoopStart_Click(object sender, EventArgs e)
@@ -88,6 +158,7 @@ namespace TagState_v1
         async private Task<int> WiFiStart_loop(Button cntr = null, bool wifi_Usb = true)  
         {
             if (apx.funcState(strWiFiStart)) return 1;
+            Task<int> hg(string msg, int rtn) => WiFiSensorScan_loop(cntr, msg, rtn);
             if (cntr != null) X_tagBtn.X_BackColor(cntr, util.Colors.Yellow);
             btnWiFiStart.Enabled = false;
             btnUsbConnect.Enabled = false;
@@ -130,7 +201,7 @@ namespace TagState_v1
             int conCh = cmbConfig_rowSelect.SelectedIndex;
             G_CtoCntr_Config.init(dmsA[conCh]);
 
-            int loopRtn = await DMS_loop(cntr);
+            int loopRtn = await WiFiSensor_loop(cntr);
 
             return await hg("", loopRtn);
         }
@@ -146,9 +217,40 @@ namespace TagState_v1
             setDefaults();
         }
 
+        private void setDefaults()
+        {
+            INI.Vals.wDMS.saveDataFile = txtSaveDataFile.Text;
+            INI.Vals.wDMS.saveData = chkSaveData.Checked;
+            INI.Vals.wDMS.OutOfRangeDiscard = chkConfigFilterDataToFile.Checked;
+            INI.Vals.wDMS.row1Serial = txtWifiSnR1.X_toInt();
+            INI.Vals.wDMS.row2Serial = txtWifiSnR2.X_toInt();
+            INI.Vals.wDMS.row3Serial = txtWifiSnR3.X_toInt();
+            INI.Vals.wDMS.row4Serial = txtWifiSnR4.X_toInt();
+            INI.setINI();
+        }
+
         async private void btnFcConnect_Click(object sender, EventArgs e)
         {
             await TermLoop(btnFcConnect);
+        }
+
+        async private Task<bool> TermLoop(Button cntr)
+        {   //terminal: show what the selected sensor sends in txtFcTerm
+            clsCom com = new clsCom();
+            if (apx.funcState(nameof(TermLoop))) return true;
+            X_tagBtn.X_BackColor(cntr, util.Colors.Green);
+            com.Connect.comType = ComUtil.eComTypes.WIFI;
+            int indx = lsbAvail_IP.SelectedIndex;
+            if (indx == -1 && lsbAvail_IP.Items.Count > 0) indx = 0;
+            if (indx < 0) return TermLoopEnd(com, cntr, "no remote IP known");
+            com.Connect.IPdicVal = (clsCom.clsIPdic)lsbAvail_IP.Items[indx];
+            if (!com.Open()) return TermLoopEnd(com, cntr);
+            while (apx.getFuncState(nameof(TermLoop)) == apx.E_FuncState.run)
+            {
+                Packet pk = await X_util.X_dqTimed(com.Connect.IPdicVal.WiFiRxQ, 100);
+                if (pk != null) txtFcTerm.AppendText(pk.Str.Trim() + "\r\n");
+            }
+            return TermLoopEnd(com, cntr, "", true);
         }
 
         private void tabWiFi_Click(object sender, EventArgs e)
@@ -165,6 +267,7 @@ namespace TagState_v1
             X_tagBtn.X_Reset(btnFcal_test);
 
             Task TaskCM = null;
+            int hg(string msg, int rtn) => FcalConnectEnd(cntr, TaskCM as Task<bool>, msg, rtn);
 
             dmsA[0] = new clsDMS(cmbFcal_com);
             var dmsRtn = await dmsA[0].Sync(false);
@@ -224,6 +327,7 @@ namespace TagState_v1
             if (apx.funcState(localName)) return false;
 
             clsStage stage = new clsStage();
+            Task<bool> hg(bool rtn) => FcalMoveToNextCal(btn, stage, localName, rtn);
             X_tagBtn.X_BackColor(btn, util.Colors.Green);
             cmbFcal_cals.Enabled = false;
 
