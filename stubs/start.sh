@@ -4,8 +4,7 @@
 # Everything it started stops when the program exits. Arguments go to the simulator (WiFi sensor serials).
 set -u
 cd "$(dirname "$0")/.."
-[ -f stubs/libptyserial.so ] || gcc -shared -fPIC -o stubs/libptyserial.so stubs/ptyserial.c -ldl || exit 1
-[ -f bin/Debug/net48/WiFiDMS.exe ] || dotnet build WiFiDMS.csproj || exit 1
+[ -f bin/Debug/net48/libptyserial.so ] || dotnet build WiFiDMS.csproj || exit 1
 [ -f stubs/DeviceSim/bin/Debug/net48/DeviceSim.exe ] || dotnet build stubs/DeviceSim/DeviceSim.csproj || exit 1
 pids=()
 trap 'kill "${pids[@]}" 2>/dev/null' EXIT
@@ -14,4 +13,4 @@ sleep 2
 socat pty,link=/dev/ttyUSB0,raw,echo=0 tcp:127.0.0.1:7001 & pids+=($!)
 socat pty,link=/dev/ttyUSB1,raw,echo=0 tcp:127.0.0.1:7002 & pids+=($!)
 sleep 1
-LD_PRELOAD="$PWD/stubs/libptyserial.so" mono bin/Debug/net48/WiFiDMS.exe
+LD_PRELOAD="$PWD/bin/Debug/net48/libptyserial.so" mono bin/Debug/net48/WiFiDMS.exe

@@ -69,6 +69,9 @@ namespace TagState_v1
             }
             lblDisplay_tareN0.X_getTagLbl().BtnAvail = true;
 
+            ComUtil.AddCmbBox(cmbFcal_com);
+            ComUtil.AddCmbBox(cmbFcal_stage);
+            ComUtil.FindComsAsync();
             WiFiFileSave_loop();
         }
 
