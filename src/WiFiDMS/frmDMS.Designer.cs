@@ -1436,7 +1436,7 @@ namespace TagState_v1
             // 
             // label36
             // 
-            this.label36.Location = new System.Drawing.Point(10, 290);
+            this.label36.Location = new System.Drawing.Point(10, 288);
             this.label36.Name = "label36";
             this.label36.Size = new System.Drawing.Size(90, 20);
             this.label36.Text = "Signal";
@@ -1444,14 +1444,14 @@ namespace TagState_v1
             // lblFcal_signal
             // 
             this.lblFcal_signal.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-            this.lblFcal_signal.Location = new System.Drawing.Point(110, 290);
+            this.lblFcal_signal.Location = new System.Drawing.Point(110, 288);
             this.lblFcal_signal.Name = "lblFcal_signal";
             this.lblFcal_signal.Size = new System.Drawing.Size(150, 20);
             this.lblFcal_signal.Text = "-";
             // 
             // label37
             // 
-            this.label37.Location = new System.Drawing.Point(10, 320);
+            this.label37.Location = new System.Drawing.Point(10, 316);
             this.label37.Name = "label37";
             this.label37.Size = new System.Drawing.Size(90, 20);
             this.label37.Text = "SNR";
@@ -1459,14 +1459,14 @@ namespace TagState_v1
             // lblFcal_snr
             // 
             this.lblFcal_snr.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-            this.lblFcal_snr.Location = new System.Drawing.Point(110, 320);
+            this.lblFcal_snr.Location = new System.Drawing.Point(110, 316);
             this.lblFcal_snr.Name = "lblFcal_snr";
             this.lblFcal_snr.Size = new System.Drawing.Size(150, 20);
             this.lblFcal_snr.Text = "-";
             // 
             // label38
             // 
-            this.label38.Location = new System.Drawing.Point(10, 350);
+            this.label38.Location = new System.Drawing.Point(10, 344);
             this.label38.Name = "label38";
             this.label38.Size = new System.Drawing.Size(90, 20);
             this.label38.Text = "Temp";
@@ -1474,21 +1474,21 @@ namespace TagState_v1
             // lblFcal_temp
             // 
             this.lblFcal_temp.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-            this.lblFcal_temp.Location = new System.Drawing.Point(110, 350);
+            this.lblFcal_temp.Location = new System.Drawing.Point(110, 344);
             this.lblFcal_temp.Name = "lblFcal_temp";
             this.lblFcal_temp.Size = new System.Drawing.Size(150, 20);
             this.lblFcal_temp.Text = "-";
             // 
             // label39
             // 
-            this.label39.Location = new System.Drawing.Point(10, 380);
+            this.label39.Location = new System.Drawing.Point(10, 372);
             this.label39.Name = "label39";
             this.label39.Size = new System.Drawing.Size(90, 20);
             this.label39.Text = "Range";
             // 
             // txtFcal_Range
             // 
-            this.txtFcal_Range.Location = new System.Drawing.Point(110, 380);
+            this.txtFcal_Range.Location = new System.Drawing.Point(110, 372);
             this.txtFcal_Range.Name = "txtFcal_Range";
             this.txtFcal_Range.Size = new System.Drawing.Size(150, 20);
             this.txtFcal_Range.TabIndex = 53;
@@ -1496,14 +1496,14 @@ namespace TagState_v1
             // 
             // label40
             // 
-            this.label40.Location = new System.Drawing.Point(10, 410);
+            this.label40.Location = new System.Drawing.Point(10, 400);
             this.label40.Name = "label40";
             this.label40.Size = new System.Drawing.Size(90, 20);
             this.label40.Text = "Points";
             // 
             // txtFcal_Pnts
             // 
-            this.txtFcal_Pnts.Location = new System.Drawing.Point(110, 410);
+            this.txtFcal_Pnts.Location = new System.Drawing.Point(110, 400);
             this.txtFcal_Pnts.Name = "txtFcal_Pnts";
             this.txtFcal_Pnts.Size = new System.Drawing.Size(150, 20);
             this.txtFcal_Pnts.TabIndex = 54;
@@ -1511,14 +1511,14 @@ namespace TagState_v1
             // 
             // label41
             // 
-            this.label41.Location = new System.Drawing.Point(10, 440);
+            this.label41.Location = new System.Drawing.Point(10, 428);
             this.label41.Name = "label41";
             this.label41.Size = new System.Drawing.Size(90, 20);
             this.label41.Text = "Delay (s)";
             // 
             // txtFcal_delay
             // 
-            this.txtFcal_delay.Location = new System.Drawing.Point(110, 440);
+            this.txtFcal_delay.Location = new System.Drawing.Point(110, 428);
             this.txtFcal_delay.Name = "txtFcal_delay";
             this.txtFcal_delay.Size = new System.Drawing.Size(150, 20);
             this.txtFcal_delay.TabIndex = 55;
@@ -1526,21 +1526,21 @@ namespace TagState_v1
             // 
             // label43
             // 
-            this.label43.Location = new System.Drawing.Point(10, 470);
+            this.label43.Location = new System.Drawing.Point(10, 456);
             this.label43.Name = "label43";
             this.label43.Size = new System.Drawing.Size(90, 20);
             this.label43.Text = "Description";
             // 
             // txtFcal_Descr
             // 
-            this.txtFcal_Descr.Location = new System.Drawing.Point(110, 470);
+            this.txtFcal_Descr.Location = new System.Drawing.Point(110, 456);
             this.txtFcal_Descr.Name = "txtFcal_Descr";
             this.txtFcal_Descr.Size = new System.Drawing.Size(150, 20);
             this.txtFcal_Descr.TabIndex = 56;
             // 
             // btnFcal_DA
             // 
-            this.btnFcal_DA.Location = new System.Drawing.Point(110, 500);
+            this.btnFcal_DA.Location = new System.Drawing.Point(110, 486);
             this.btnFcal_DA.Name = "btnFcal_DA";
             this.btnFcal_DA.Size = new System.Drawing.Size(70, 25);
             this.btnFcal_DA.TabIndex = 57;
@@ -1550,7 +1550,7 @@ namespace TagState_v1
             // 
             // btnFcal_TW
             // 
-            this.btnFcal_TW.Location = new System.Drawing.Point(190, 500);
+            this.btnFcal_TW.Location = new System.Drawing.Point(190, 486);
             this.btnFcal_TW.Name = "btnFcal_TW";
             this.btnFcal_TW.Size = new System.Drawing.Size(70, 25);
             this.btnFcal_TW.TabIndex = 58;
@@ -1560,14 +1560,14 @@ namespace TagState_v1
             // 
             // txtFcal_status
             // 
-            this.txtFcal_status.Location = new System.Drawing.Point(10, 535);
+            this.txtFcal_status.Location = new System.Drawing.Point(10, 521);
             this.txtFcal_status.Name = "txtFcal_status";
             this.txtFcal_status.Size = new System.Drawing.Size(250, 20);
             this.txtFcal_status.TabIndex = 59;
             // 
             // txtFcal_sigSave
             // 
-            this.txtFcal_sigSave.Location = new System.Drawing.Point(10, 565);
+            this.txtFcal_sigSave.Location = new System.Drawing.Point(10, 551);
             this.txtFcal_sigSave.Name = "txtFcal_sigSave";
             this.txtFcal_sigSave.Size = new System.Drawing.Size(250, 20);
             this.txtFcal_sigSave.TabIndex = 60;

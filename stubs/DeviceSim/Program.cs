@@ -4,7 +4,7 @@
 //  - a USB distance sensor on TCP 127.0.0.1:7001 that sees the AIR stage's position (serial number 201);
 //  - an AIR stage on TCP 127.0.0.1:7002 (STOP, PFBOFF 0, MA <counts> 3 1 -> "!" when the move is done; -1270 counts per mil-inch).
 // socat links /dev/ttyUSB0 and /dev/ttyUSB1 to the two TCP ports. Each sensor keeps its config and cal tables in memory;
-// its signal comes from its target distance through its active cal table.
+// its signal comes from its target distance through its active cal table (the factory one while that slot is empty).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -33,16 +33,16 @@ namespace DeviceSim
         public Func<double> AngleDeg = () => 0;
         readonly Dictionary<string, string> config = new Dictionary<string, string>();
         readonly SortedDictionary<int, Cal> cals = new SortedDictionary<int, Cal>();
+        readonly Cal factory = new Cal { Descr = "factory", Gain = 100 };   // the response while the active slot is empty
 
         public Sensor(int serial)
         {
             foreach (string kv in new[] { "serial " + serial, "calTable 1", "calTableMax 24", "avg 8", "avgMax 12", "gain 100", "snrMax 255",
                 "uom mm", "setTemp 32", "tareN 0", "tareF 0", "opticPwr 1", "fwVer 2003.1" })
                 config[kv.Split(' ')[0]] = kv.Split(' ')[1];
-            Cal c = new Cal { Descr = "factory", Gain = 100 };
             double[][] p = { new[] { 0, -60d, 20 }, new[] { 4, -50d, 40 }, new[] { 8, -41d, 60 }, new[] { 12, -33d, 80 }, new[] { 16, -26d, 100 }, new[] { 20, -20d, 120 } };
-            c.Pnts.AddRange(p);
-            cals[1] = c;
+            factory.Pnts.AddRange(p);
+            cals[1] = new Cal { Descr = factory.Descr, Gain = factory.Gain, Pnts = factory.Pnts.ToList() };
         }
 
         public static List<string> Split(string line)
@@ -123,8 +123,9 @@ namespace DeviceSim
             lock (Lock)
             {
                 double sig = -100, snr = 0;
-                if (config["opticPwr"] != "0" && cals.TryGetValue(int.Parse(config["calTable"]), out Cal c))
+                if (config["opticPwr"] != "0")
                 {
+                    if (!cals.TryGetValue(int.Parse(config["calTable"]), out Cal c)) c = factory;
                     double d = Math.Max(c.Pnts[0][0], Math.Min(c.Pnts.Last()[0], DistanceMm()));
                     for (int i = 0; i + 1 < c.Pnts.Count; i++)
                     {
