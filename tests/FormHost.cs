@@ -33,6 +33,8 @@ namespace Tests
                 ManualResetEventSlim ready = new ManualResetEventSlim();
                 Thread t = new Thread(() =>
                 {
+                    Application.SetUnhandledExceptionMode(UnhandledExceptionMode.CatchException);
+                    Application.ThreadException += (s, e) => Console.Error.WriteLine("UI thread: " + e.Exception);
                     ui = new Control();
                     ui.CreateControl();
                     ready.Set();
@@ -55,15 +57,46 @@ namespace Tests
                     done.SetResult(null);
                 }
                 catch (Exception ex) { done.SetResult(ex); }
-                finally { f?.Close(); }
+                finally
+                {   // whatever the test left running stops with its form
+                    foreach (clsDMS dms in f?.Field<clsDMS[]>("dmsA") ?? new clsDMS[0]) dms?.Com?.Close();
+                    apx.FuncState.Clear();
+                    clsCom.WifiOn = false;
+                    f?.Close();
+                }
             }));
             Assert.True(done.Task.Wait(timeoutMs), "form test timed out");
+            Thread.Sleep(300);     // the UDP loop lets its port go
             if (done.Task.Result != null) throw new Exception("form test failed", done.Task.Result);
         }
 
         public static T Get<T>(this Form f, string name) where T : Control
         {
             return (T)f.Controls.Find(name, true).Single();
+        }
+
+        /// clicks a button as a user would: its tab is shown first
+        public static void Press(this Form f, string name)
+        {
+            Button b = f.Get<Button>(name);
+            for (Control c = b; c != null; c = c.Parent)
+                if (c is TabPage page) ((TabControl)page.Parent).SelectedTab = page;
+            b.PerformClick();
+        }
+
+        /// starts the WiFi scan and waits until both stand-in sensors are listed
+        public static async Task StartScan(this frmDMS f)
+        {
+            Devices.Start();
+            f.Press("btnWiFiStart");
+            Assert.True(await Until(() => f.Get<ListBox>("lsbAvail_IP").Items.Count == 2), "sensors 101 and 102 not listed");
+        }
+
+        public static async Task StopScan(this frmDMS f)
+        {
+            f.Press("btnWiFiStart");
+            Assert.True(await Until(() => !clsCom.WifiOn));
+            await Task.Delay(200);
         }
 
         public static T Field<T>(this frmDMS f, string name)

@@ -662,6 +662,7 @@ namespace TagState_v1
             this.btnSaveDefaults.TabIndex = 27;
             this.btnSaveDefaults.Text = "Save Defaults";
             this.btnSaveDefaults.UseVisualStyleBackColor = true;
+            this.btnSaveDefaults.Click += new System.EventHandler(this.btnSaveDefaults_Click);
             // 
             // tblDisplay
             // 
