@@ -28,6 +28,7 @@ namespace Tests
 
         public static void Run(Func<frmDMS, Task> test, int timeoutMs = 60000)
         {
+            Devices.Start();        // before the form, which lists the serial ports at start
             if (ui == null)
             {
                 ManualResetEventSlim ready = new ManualResetEventSlim();
@@ -62,6 +63,7 @@ namespace Tests
                     foreach (clsDMS dms in f?.Field<clsDMS[]>("dmsA") ?? new clsDMS[0]) dms?.Com?.Close();
                     apx.FuncState.Clear();
                     clsCom.WifiOn = false;
+                    ComUtil.g_cmbBox.Clear();
                     f?.Close();
                 }
             }));
@@ -87,7 +89,6 @@ namespace Tests
         /// starts the WiFi scan and waits until both stand-in sensors are listed
         public static async Task StartScan(this frmDMS f)
         {
-            Devices.Start();
             f.Press("btnWiFiStart");
             Assert.True(await Until(() => f.Get<ListBox>("lsbAvail_IP").Items.Count == 2), "sensors 101 and 102 not listed");
         }
