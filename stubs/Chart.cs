@@ -69,11 +69,20 @@ namespace System.Windows.Forms.DataVisualization.Charting
 
     public class Cursor
     {
+        private readonly ChartArea area;
+        private readonly bool isX;
+        internal Cursor(ChartArea area, bool isX) { this.area = area; this.isX = isX; }
         public bool AutoScroll { get; set; }
         public double Interval { get; set; }
         public Color LineColor { get; set; }
         public double Position { get; set; } = double.NaN;
-        public void SetCursorPixelPosition(PointF point, bool roundToBoundary) { }
+        public void SetCursorPixelPosition(PointF point, bool roundToBoundary)
+        {   // the value under the pixel, on the axes as last drawn
+            RectangleF r = area.Plot;
+            if (r.Width <= 0) return;
+            Position = isX ? area.X0 + (point.X - r.Left) / r.Width * (area.X1 - area.X0)
+                           : area.Y0 + (r.Bottom - point.Y) / r.Height * (area.Y1 - area.Y0);
+        }
     }
 
     public class ChartArea : INamed
@@ -82,8 +91,11 @@ namespace System.Windows.Forms.DataVisualization.Charting
         public Axis AxisX { get; } = new Axis();
         public Axis AxisY { get; } = new Axis();
         public Axis AxisY2 { get; } = new Axis();
-        public Cursor CursorX { get; } = new Cursor();
-        public Cursor CursorY { get; } = new Cursor();
+        public Cursor CursorX { get; }
+        public Cursor CursorY { get; }
+        internal RectangleF Plot;                   // where the primary axes were last drawn
+        internal double X0, X1, Y0 = 0, Y1 = 1;
+        public ChartArea() { CursorX = new Cursor(this, true); CursorY = new Cursor(this, false); }
     }
 
     public class DataPoint
@@ -157,12 +169,14 @@ namespace System.Windows.Forms.DataVisualization.Charting
             Rectangle plot = new Rectangle(40, 10, Math.Max(1, Width - 60), Math.Max(1, Height - 40));
             e.Graphics.DrawRectangle(Pens.Gray, plot);
             if (ChartAreas.Count == 0) return;
+            ChartAreas[0].Plot = plot;
             foreach (Series s in Series)
             {
                 if (s.Points.Count == 0) continue;
                 Axis ay = s.YAxisType == AxisType.Secondary ? ChartAreas[0].AxisY2 : ChartAreas[0].AxisY;
                 (double x0, double x1) = Range(ChartAreas[0].AxisX, s.Points.Select(p => p.XValue));
                 (double y0, double y1) = Range(ay, s.Points.Select(p => p.YValues[0]));
+                if (ay == ChartAreas[0].AxisY) (ChartAreas[0].X0, ChartAreas[0].X1, ChartAreas[0].Y0, ChartAreas[0].Y1) = (x0, x1, y0, y1);
                 PointF[] pts = s.Points.Select(p => new PointF(
                     plot.Left + (float)((p.XValue - x0) / (x1 - x0) * plot.Width),
                     plot.Bottom - (float)((p.YValues[0] - y0) / (y1 - y0) * plot.Height))).ToArray();

@@ -18,7 +18,6 @@ namespace Tests
             stg.SelectedItem = stg.Items.Cast<clsComConnect>().First(c => c.ConnectString == stage);
         }
 
-        static double Num(Label l) => double.TryParse(l.Text, out double d) ? d : double.NaN;
 
         [Fact]
         public void J10_ConnectShowsLiveValuesOfTheStagePosition_AndTheCalChart()
@@ -33,7 +32,7 @@ namespace Tests
 
                 f.Press("btnFcalConnect");
                 Label dist = f.Get<Label>("lblFcal_distnC");
-                Assert.True(await FormHost.Until(() => Math.Abs(Num(dist) - 5) < 0.01), dist.Text);
+                Assert.True(await FormHost.Until(() => Math.Abs(dist.Num() - 5) < 0.01), dist.Text);
                 Assert.Equal(24, f.Get<ComboBox>("cmbFcal_cals").Items.Count);
                 Assert.Equal(2, f.Get<System.Windows.Forms.DataVisualization.Charting.Chart>("chtFCal").Series.Count);   // signal and SNR
                 Assert.Matches(@"^\d+:\d", f.Get<Label>("lblStatus").Text);      // reads : reads per second

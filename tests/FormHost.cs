@@ -100,6 +100,9 @@ namespace Tests
             await Task.Delay(200);
         }
 
+        /// a label's number, NaN before it shows one
+        public static double Num(this Label l) => double.TryParse(l.Text, out double d) ? d : double.NaN;
+
         public static T Field<T>(this frmDMS f, string name)
         {
             return (T)typeof(frmDMS).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f);

@@ -10,7 +10,6 @@ namespace Tests
 {
     public class WiFiDmsRunTests
     {
-        static double Num(Label l) => double.TryParse(l.Text, out double d) ? d : double.NaN;
 
         /// rows R1=101 (6 mm target), R2=102 (7 mm); the scan running; then the run started from its button
         static async Task StartRun(frmDMS f, string r1 = "101", string r2 = "102")
@@ -38,16 +37,16 @@ namespace Tests
                 await StartRun(f);
                 f.Press("btnMain_Display");
                 Label dist1 = f.Get<Label>("lblDisplay_distnC1"), tare1 = f.Get<Label>("lblDisplay_tareN1");
-                Assert.True(await FormHost.Until(() => Math.Abs(Num(dist1) - 6) < 0.1), dist1.Text);
-                Assert.True(await FormHost.Until(() => Math.Abs(Num(f.Get<Label>("lblDisplay_distnC2")) - 7) < 0.1));
-                Assert.Equal(0, Num(f.Get<Label>("lblDisplay_distnC3")));
-                Assert.True(Num(tare1) > 5);
+                Assert.True(await FormHost.Until(() => Math.Abs(dist1.Num() - 6) < 0.1), dist1.Text);
+                Assert.True(await FormHost.Until(() => Math.Abs(f.Get<Label>("lblDisplay_distnC2").Num() - 7) < 0.1));
+                Assert.Equal(0, f.Get<Label>("lblDisplay_distnC3").Num());
+                Assert.True(tare1.Num() > 5);
 
                 InvokeClick(tare1);
                 Button reset = f.Get<TableLayoutPanel>("tblDisplay").Controls.OfType<Button>().Single(b => b.Text == "Reset");
                 reset.PerformClick();
-                Assert.True(await FormHost.Until(() => Math.Abs(Num(tare1)) < 0.2), tare1.Text);
-                Assert.True(Num(f.Get<Label>("lblDisplay_tareN2")) > 5);      // only row 1
+                Assert.True(await FormHost.Until(() => Math.Abs(tare1.Num()) < 0.2), tare1.Text);
+                Assert.True(f.Get<Label>("lblDisplay_tareN2").Num() > 5);      // only row 1
 
                 clsDMS[] dmsA = f.Field<clsDMS[]>("dmsA");
                 f.Press("btnWifiStandby");

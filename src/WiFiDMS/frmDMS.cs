@@ -479,6 +479,7 @@ namespace TagState_v1
             if (saveFileDialog.ShowDialog() == DialogResult.OK)
             {
                 string filePath = saveFileDialog.FileName;
+                txtSaveDataFile.Text = filePath;
 
                 System.Diagnostics.Debug.WriteLine("File selected or created: " + filePath);
 
