@@ -75,6 +75,7 @@ namespace TagState_v1
                     else sb.Append("/setConfig");
                 }
                 sb.Append(" " + kv.Key.ToString() + " " + kv.getValstr(true));
+                kv.ForceSet = false;        // forced value is in the command now
             }
             strList.Add(sb.ToString());
             return strList;
@@ -171,15 +172,15 @@ namespace TagState_v1
             public clsKVint(E_Key key, bool ro = false, bool f = false) : base(key, ro, f)
             { ValDef = 0; Val = 0; ValW = 0; Min = 0; Max = int.MaxValue; }
             public clsKVint(E_Key key, int valdef, int min = 0, int max = 100, bool ro = false, bool f = false) : base(key, ro, f)
-            { this.ValDef = valdef; this.Val = valdef;this.ValW = valdef; this.Min = min; this.Max = max; }
+            { this.ValDef = valdef; this.Min = min; this.Max = max; this.Val = valdef;this.ValW = valdef; }
         }
         public class clsKVdbl : clsKV
         {
             private double val,valW;
-            public override string getValstr(bool Wr=false) { if(Wr) return ValW.ToString(); return Val.ToString(); }
+            public override string getValstr(bool Wr=false) { if(Wr) return ValW.ToString(System.Globalization.CultureInfo.InvariantCulture); return Val.ToString(System.Globalization.CultureInfo.InvariantCulture); }
             public override bool setValstr(string str, bool Wr = false)
             {
-                if (double.TryParse(str, out double v) == false)
+                if (double.TryParse(str, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out double v) == false)
                 {
                     if (Wr) ValW = ValDef;
                     else Val = ValDef;
@@ -215,7 +216,7 @@ namespace TagState_v1
             public clsKVdbl(E_Key key, bool ro = false, bool f = false) : base(key, ro, f)
             { ValDef = 0; Val = 0; ValW = 0; Min = 0; Max = double.MaxValue; }
             public clsKVdbl(E_Key key, double valdef, double min = 0, double max = 100, bool ro = false, bool f = false) : base(key, ro, f)
-            { this.ValDef = valdef; this.Val = valdef; this.ValW = valdef; this.Min = min; this.Max = max; }
+            { this.ValDef = valdef; this.Min = min; this.Max = max; this.Val = valdef; this.ValW = valdef; }
         }
         public class clsKVstr : clsKV
         {
@@ -227,7 +228,7 @@ namespace TagState_v1
                 else Val = str;
                 return true;
             }
-            public override bool Synched() { if(  ForceSet) {ForceSet=false; return false; } return Val == ValW; }
+            public override bool Synched() { if(  ForceSet) { return false; } return Val == ValW; }
             public string Val
             {
                 get { return val; }
@@ -244,7 +245,7 @@ namespace TagState_v1
             public int MaxLen { get; set; }
             public string ValDef{ get; set; }
             public clsKVstr(E_Key key, string valdef, int minlen = 0, int maxlen = 100, bool ro = false, bool f = false) : base(key, ro, f)
-            { this.ValDef = valdef; this.Val = valdef;this.ValW=valdef; this.MinLen = minlen; this.MaxLen = maxlen; }
+            { this.ValDef = valdef; this.MinLen = minlen; this.MaxLen = maxlen; this.Val = valdef;this.ValW=valdef; }
         }
         #endregion KV
     }

@@ -213,7 +213,7 @@ namespace TagState_v1
             }
 
             System.Text.RegularExpressions.Regex rgx = new System.Text.RegularExpressions.Regex("[^a-zA-Zµ]");
-            System.Text.RegularExpressions.Regex rgxNum = new System.Text.RegularExpressions.Regex("[^0-9.,]");
+            System.Text.RegularExpressions.Regex rgxNum = new System.Text.RegularExpressions.Regex("[^-0-9.,]");
 
             string str1 = rgx.Replace(strUOM, "");
             string str2 = rgxNum.Replace(strUOM, "").ToLower();

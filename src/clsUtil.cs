@@ -118,7 +118,7 @@ namespace TagState_v1
         {
             List<Control> cList = FindControls(container, prefix, suffix);
             if (cList == null) return defCntr;
-            return cList.FirstOrDefault();
+            return cList.FirstOrDefault() ?? defCntr;
         }
 
         public static List<Control> FindControls(Control container,
@@ -307,7 +307,7 @@ namespace TagState_v1
             }
             val[val.Count - 1] = max;  // min/max clipped
 
-            if (FirstPtOmit) val.Remove(0.0);
+            if (FirstPtOmit) val.RemoveAt(0);
 
             return val.ToArray();
         }
@@ -476,7 +476,7 @@ namespace TagState_v1
             int i = 0;
 
             if (skip0) i = 1;      // entire file
-            while (i < (lst.Count - 2))
+            while (i < (lst.Count - 1))
             {
                 if (lst[i].Trim() == key)
                     return lst[i + 1];
@@ -492,7 +492,7 @@ namespace TagState_v1
             if (skip0) i = 1;
 
             Debug.WriteLine("keyToInt:" + lst.Count.ToString());
-            while (i < (lst.Count - 2))
+            while (i < (lst.Count - 1))
             {
                 if (lst[i].Trim() == key)
                     return strToInt(lst[i + 1], def);
@@ -509,7 +509,7 @@ namespace TagState_v1
 
             List<int> intVals = new List<int>();
 
-            while (i < (lst.Count - 2))
+            while (i < (lst.Count - 1))
             {
                 if (lst[i].Trim() == key)
                 {
@@ -531,7 +531,7 @@ namespace TagState_v1
             int i = 0;
             if (skip0) i = 1;
 
-            while (i < (lst.Count - 2))
+            while (i < (lst.Count - 1))
             {
                 if (lst[i].Trim() == key)
                     return strToDbl(lst[i + 1], def);

@@ -28,7 +28,7 @@ namespace TagState_v1
             WifiOn = true;
 
             if (swapTxRx) util.swap(ref TxPort, ref RxPort);
-            UdpClient Udp = new UdpClient(RxPort);
+            using UdpClient Udp = new UdpClient(RxPort);      // closed when the loop ends or throws
 
             while (WifiOn)
             {

@@ -46,7 +46,7 @@ namespace TagState_v1
                return -1;
            }
 
-           if(chgTabs) tc.SelectedIndex = i;
+           if(chgTabs) tc.SelectedTab = tt.TabA[i];    // i counts hidden tabs too
            return i;
        }
 

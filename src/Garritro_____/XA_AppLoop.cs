@@ -10,7 +10,7 @@ namespace TagState_v1
         public E_AppState AppState
         {
             get { return appState; }
-            set { AppStateLast = value; appState = value; }
+            set { appState = value; }
         }
         public E_AppState AppStateLast { get; set; }
 
@@ -39,6 +39,7 @@ namespace TagState_v1
 
             for (; ; )
             {
+                AppStateLast = AppState;                  // state before this pass's handler
                 switch (AppState)
                 {
                     case E_AppState.init: InitF(); break;          //初期化プロシージャ

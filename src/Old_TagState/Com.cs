@@ -561,12 +561,15 @@ namespace TagState_v1
 			Debug.WriteLine("StartUdpQ: ip info loaded");
 			WifiOn = true;
 			Debug.WriteLine("StartUdpQ: ready to create Udp client");
-			UdpClient Udp = new UdpClient(RxPort);
+			UdpClient Udp;
+			try { Udp = new UdpClient(RxPort); }
+			catch { WifiOn = false; throw; }		// port in use: the loop is not on
 			Debug.WriteLine("StartUdpQ entry");
 			if (uiUpdate != null) uiUpdate();
 			Task<bool> rx = StartUdpQ_RX(Udp, uiUpdate);
 			Task<bool> tx = StartUdpQ_TX(Udp);
-			await Task.WhenAll(rx, tx);
+			try { await Task.WhenAll(rx, tx); }
+			catch { WifiOn = false; Udp.Close(); throw; }		// a send or receive failed: free the port
 			Udp.Close();
 			Udp.Dispose();
 			Debug.WriteLine("UDP loop exit");

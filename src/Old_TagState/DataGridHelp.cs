@@ -10,8 +10,8 @@ namespace TagState_v1
 		// constructor
 		public clsDataGrid(DataGridView dgv, clsCalTable ct, clsUOM.E_UOM uom, bool allowEdit = false, bool reloadDT = true)
 		{
-			dgv.Tag = this;
 			if (!ct.ValidData()) return;	// plus required minimum rows
+			dgv.Tag = this;
 			DataGridEdit(dgv, allowEdit);
 			DataGridEvents(dgv);
 			dgv.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
@@ -41,6 +41,7 @@ namespace TagState_v1
 			var x = dgv.SelectedCells;
 			if (x == null || x.Count == 0) return;
 			DataGridViewRow r = dgv.SelectedCells[0].OwningRow;
+			if (r.IsNewRow) return;		// the blank row for adding is not a row yet
 			dgv.Rows.Remove(r);
 			UImodChanged = true;
 		}

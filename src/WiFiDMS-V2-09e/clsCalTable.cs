@@ -63,6 +63,8 @@ namespace TagState_v1
                 this.Slot = cal.Slot;
                 this.Descr = cal.Descr;
                 this.Gain = cal.Gain;
+                this.RCgain = cal.RCgain;
+                this.Channel = cal.Channel;
                 this.Pnts = cal.Pnts.ToList();                              // how to make a shallow copy of a list
             }
         }
@@ -342,9 +344,9 @@ namespace TagState_v1
 
             for (int i = 0; i < Dt.Rows.Count; i++)
             {
-                var dist = Convert.ToDouble(Dt.Rows[i]["Distance"]);
-                var sig = Convert.ToDouble(Dt.Rows[i]["Signal"]);
-                var snr = Convert.ToInt32(Dt.Rows[i]["SNR"]);
+                var dist = Dt.Rows[i].IsNull("Distance") ? 0 : Convert.ToDouble(Dt.Rows[i]["Distance"]);    // an empty cell reads as 0
+                var sig = Dt.Rows[i].IsNull("Signal") ? 0 : Convert.ToDouble(Dt.Rows[i]["Signal"]);
+                var snr = Dt.Rows[i].IsNull("SNR") ? 0 : Convert.ToInt32(Dt.Rows[i]["SNR"]);
                 if (dist == 0 && sig == 0 && snr == 0) continue;            // trying to eliminate empty row 
 
                 clsCalPnt pnt;

@@ -473,6 +473,7 @@ namespace TagState_v1
                     else sbCmdMax.Append("setConfig");
                 }
                 sbCmdMax.Append(" " + k + " " + val.getValstr(true));
+                val.ForceSet = false;                                   // forced value is in the command now
             }
             lstCmd.Add(sbCmdMax.ToString());
             return lstCmd;
@@ -694,14 +695,14 @@ namespace TagState_v1
         public override string getValstr(bool Wr = false)
         {
             if (Wr)
-                return ValW.ToString("E6");
+                return ValW.ToString("E6", System.Globalization.CultureInfo.InvariantCulture);      // device decimals use a point
             else
-                return Val.ToString("E6");
+                return Val.ToString("E6", System.Globalization.CultureInfo.InvariantCulture);
         }
 
         public override bool setValstr(string str, bool Wr = false)
         {
-            if (!Double.TryParse(str, out double val1))
+            if (!Double.TryParse(str, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out double val1))
             {
                 if (Wr) ValW = ValDef;
                 else Val = ValDef;
@@ -798,7 +799,6 @@ namespace TagState_v1
         {
             if (ForceSet)
             {
-                ForceSet = false;
                 return false;
             }
             else return Val == ValW;
@@ -883,7 +883,6 @@ namespace TagState_v1
         {
             if (ForceSet)
             {
-                ForceSet = false;
                 return false;
             }
             else return Val == ValW;
@@ -960,7 +959,6 @@ namespace TagState_v1
         {
             if (ForceSet)
             {
-                ForceSet = false;
                 return false;
             }
             else return Val == ValW;

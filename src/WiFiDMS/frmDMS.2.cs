@@ -59,7 +59,7 @@ namespace TagState_v1
             if (msg != "") MessageBox.Show(msg);
             dmsA[0]?.Com?.Close();
             if (cntr != null) X_tagBtn.X_Reset(cntr);
-            if (taskCM != null && !taskCM.IsCompleted) taskCM.Dispose();
+            if (taskCM != null && !taskCM.IsCompleted) apx.setFuncState(apx.E_FuncState.stop, "calmove_");    // a running cal sweep stops at its next point
             apx.setFuncState(apx.E_FuncState.off, "FcalConnect_loop");
             return rtn;
         }

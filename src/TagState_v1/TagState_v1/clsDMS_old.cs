@@ -510,6 +510,7 @@ namespace TagState_v1
             if (strSet.Length > 0)
             {
                 cli = await writeCLI("/setConfig" + strSet.ToString());
+                if (cli.Err) return false;      // not answered or not taken
                 strSet.Clear();
             }
 
@@ -519,7 +520,8 @@ namespace TagState_v1
             if (Rd.gain2 != Wr.gain2) strSet.Append(" gain2 " + Wr.gain2.ToString());
             if (strSet.Length > 0)
             {
-                await writeCLI("/setConfig" + strSet.ToString());
+                cli = await writeCLI("/setConfig" + strSet.ToString());
+                if (cli.Err) return false;
                 strSet.Clear();
             }
 
@@ -530,7 +532,8 @@ namespace TagState_v1
             if (Rd.RCgainOverride != Wr.RCgainOverride) strSet.Append(" RCgainOverride " + (Wr.RCgainOverride ? 1 : 0).ToString());
             if (strSet.Length > 0)
             {
-                await writeCLI("/setConfig" + strSet.ToString());
+                cli = await writeCLI("/setConfig" + strSet.ToString());
+                if (cli.Err) return false;
                 strSet.Clear();
             }
 
@@ -539,7 +542,8 @@ namespace TagState_v1
             if (Rd.sigGain != Wr.sigGain) strSet.Append(" sigGain " + Wr.sigGain.ToString());
             if (strSet.Length > 0)
             {
-                await writeCLI("/setConfig" + strSet.ToString());
+                cli = await writeCLI("/setConfig" + strSet.ToString());
+                if (cli.Err) return false;
                 strSet.Clear();
             }
 
@@ -547,7 +551,8 @@ namespace TagState_v1
             if (Rd.sign2 != Wr.sign2) strSet.Append(" sign2 \"" + Wr.sign2 + "\"");
             if (strSet.Length > 0)
             {
-                await writeCLI("/setConfig" + strSet.ToString());
+                cli = await writeCLI("/setConfig" + strSet.ToString());
+                if (cli.Err) return false;
                 strSet.Clear();
             }
             if (Rd.sigOffset != Wr.sigOffset) strSet.Append(" sigOffset " + Wr.sigOffset.ToString());
@@ -557,11 +562,11 @@ namespace TagState_v1
             if (Rd.UOM != Wr.UOM) strSet.Append(" uom " + clsUOM.UOMenumStr(Wr.UOM, false));
             if (strSet.Length > 0)
             {
-                await writeCLI("/setConfig" + strSet.ToString());
+                cli = await writeCLI("/setConfig" + strSet.ToString());
+                if (cli.Err) return false;
                 strSet.Clear();
             }
-            await GetConfig();
-            return true;
+            return await GetConfig();       // read back what the device took
         }
         public async Task<bool> SetCal(bool module = false)
         {
@@ -574,7 +579,7 @@ namespace TagState_v1
             strSet.Append(" channel " + CalNew.channel.ToString());
             strSet.Append(" calTable " + CalNew.slot.ToString());
             strSet.Append(" gain " + CalNew.Gain.ToString());
-            strSet.Append(" uom " + clsUOM.UOMenumStr(CalNew.Pnts[0].Distance.UOM, false));
+            strSet.Append(" uom " + clsUOM.UOMenumStr(clsUOM.E_UOM.mm, false));         // points below are sent in mm
             if (module)
             {
                 strSet.Append(" RCgain " + CalNew.RCgain.ToString());
@@ -694,6 +699,7 @@ namespace TagState_v1
                     if (!await GetCals())
                     {
                         Debug.WriteLine("GetCalibrations failed");
+                        calsInitialized = false;        // load again next time
                         target.timeStamp = DateTime.Now;
                         return false;
                     }
@@ -956,6 +962,8 @@ namespace TagState_v1
                     this.slot = cal.slot;
                     this.descr = cal.descr;
                     this.Gain = cal.Gain;
+                    this.RCgain = cal.RCgain;
+                    this.channel = cal.channel;
                     Array.Copy(cal.Pnts, Pnts, cal.Pnts.Length);                        
                 }
             }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
@@ -48,12 +49,12 @@ namespace TagState_v1
             if (recv == "DC") rtn = E_coupling.DC;
             if (recv == "AC") rtn = E_coupling.AC;
             if (recv == "GND") rtn = E_coupling.GND;
-            Coupling[0] = rtn;
+            Coupling[chToInt(ch) - 1] = rtn;
             return rtn;
         }
         public override async Task<E_coupling> Coupling_set(E_CH ch, E_coupling coup)
         {
-            if (Coupling[0] == coup) return coup;      // No change
+            if (Coupling[chToInt(ch) - 1] == coup) return coup;      // No change
             change_flag = true;
             string comstr = ":" + chTostr(ch) + ":COUP " + coup.ToString();
             Com.qTX.Enqueue(comstr);
@@ -88,15 +89,15 @@ namespace TagState_v1
             Com.qTX.Enqueue(comstr);
             string recv = (await X_util.X_dqTimed(Com.qRX, 1000)).Trim();
             double rtn = 0;
-            if (!double.TryParse(recv, out rtn)) rtn = 0;
-            Vdiv[0] = rtn;
+            if (!double.TryParse(recv, NumberStyles.Float, CultureInfo.InvariantCulture, out rtn)) rtn = 0;
+            Vdiv[chToInt(ch) - 1] = rtn;
             return rtn;
         }
         public override async Task<double> Vdiv_set(E_CH ch, double vdiv)
         {
-            if (Vdiv[0] == vdiv) return vdiv;       // No change
+            if (Vdiv[chToInt(ch) - 1] == vdiv) return vdiv;       // No change
             change_flag = true;
-            string comstr = ":" + chTostr(ch) + ":SCAL " + vdiv.ToString("#0.000");
+            string comstr = ":" + chTostr(ch) + ":SCAL " + vdiv.ToString("#0.000", CultureInfo.InvariantCulture);
             Com.qTX.Enqueue(comstr);
             Task.Delay(100).Wait();
             var vdiv_confirm = await Vdiv_get(ch);
@@ -109,15 +110,15 @@ namespace TagState_v1
             Com.qTX.Enqueue(comstr);
             string recv = (await X_util.X_dqTimed(Com.qRX, 1000)).Trim();
             double rtn = 0;
-            if (!double.TryParse(recv, out rtn)) rtn = 0;
-            Offset[0] = rtn;
+            if (!double.TryParse(recv, NumberStyles.Float, CultureInfo.InvariantCulture, out rtn)) rtn = 0;
+            Offset[chToInt(ch) - 1] = rtn;
             return rtn;
         }
         public override async Task<double> Offset_set(E_CH ch, double offset)
         {
-            if (Offset[0] == offset) return offset;    // No change
+            if (Offset[chToInt(ch) - 1] == offset) return offset;    // No change
             change_flag = true;
-            string comstr = ":" + chTostr(ch) + ":OFFS " + offset.ToString("#0.000");
+            string comstr = ":" + chTostr(ch) + ":OFFS " + offset.ToString("#0.000", CultureInfo.InvariantCulture);
             Com.qTX.Enqueue(comstr);
             Task.Delay(100).Wait();
             var offset_confirm = await Offset_get(ch);
@@ -130,7 +131,7 @@ namespace TagState_v1
             Com.qTX.Enqueue(comstr);
             string recv = (await X_util.X_dqTimed(Com.qRX, 1000)).Trim();
             double rtn = 0;
-            if (!double.TryParse(recv, out rtn)) rtn = 0;
+            if (!double.TryParse(recv, NumberStyles.Float, CultureInfo.InvariantCulture, out rtn)) rtn = 0;
             TrigLvl = rtn;
             return rtn;
         }
@@ -138,7 +139,7 @@ namespace TagState_v1
         {
             if (TrigLvl == triglvl) return triglvl;    // No change
             change_flag = true;
-            string comstr = ":TRIG:EDGE:LEV " + triglvl.ToString("#0.000");
+            string comstr = ":TRIG:EDGE:LEV " + triglvl.ToString("#0.000", CultureInfo.InvariantCulture);
             Com.qTX.Enqueue(comstr);
             Task.Delay(100).Wait();
             var triglvl_confirm = await TrigLevel_get();
@@ -160,7 +161,7 @@ namespace TagState_v1
             Com.qTX.Enqueue(comstr);
             string recv = (await X_util.X_dqTimed(Com.qRX, 1000)).Trim();
             double rtn = 0;
-            if (!double.TryParse(recv, out rtn)) rtn = 0;
+            if (!double.TryParse(recv, NumberStyles.Float, CultureInfo.InvariantCulture, out rtn)) rtn = 0;
             Sdiv = rtn;
             return rtn;
         }
@@ -168,7 +169,7 @@ namespace TagState_v1
         {
             if (Sdiv == sdiv) return sdiv;     // No change
             change_flag = true;
-            string comstr = ":TIM:SCAL " + sdiv.ToString("0.000000000");
+            string comstr = ":TIM:SCAL " + sdiv.ToString("0.000000000", CultureInfo.InvariantCulture);
             Com.qTX.Enqueue(comstr);
             Task.Delay(100).Wait();
             var sdiv_confirm = await Sdiv_get();
@@ -184,8 +185,13 @@ namespace TagState_v1
             Com.qTX.Enqueue(":WAV:BEGin");
             Com.qTX.Enqueue(":WAV:STATus?");
             var poo3 = await X_util.X_dqTimed(Com.qRX, 1000);
+            Com.RXrawSizeMax = Math.Max(Com.RXrawSizeMax, datab.Length);       // the whole answer must fit the raw queue
+            X_util.X_Clear(Com.qRXraw);
             Com.qTX.Enqueue(":WAV:DATA?");
             Array.Clear(datab, 0, datab.Length);
+            for (int i = 0, t = 0; i < datab.Length && t < 1000; )            // read the binary answer, 1 s without a byte ends it
+                if (Com.qRXraw.TryDequeue(out datab[i])) { i++; t = 0; } else { await Task.Delay(10); t += 10; }
+            X_util.X_Clear(Com.qRX);                                            // its bytes also came in as text lines
             for (int cnt = wavDataOffset; cnt < datab.Count(); cnt++)
             {
                 byte b1 = datab[cnt];
@@ -210,12 +216,12 @@ namespace TagState_v1
             comstr = ":MEAS:VPP?";
             Com.qTX.Enqueue(comstr);
             recv = (await X_util.X_dqTimed(Com.qRX, 1000)).Trim();
-            if (!double.TryParse(recv, out Meas_Vpp)) Meas_Vpp = 0;
+            if (!double.TryParse(recv, NumberStyles.Float, CultureInfo.InvariantCulture, out Meas_Vpp)) Meas_Vpp = 0;
 
             comstr = ":MEAS:FREQ?";
             Com.qTX.Enqueue(comstr);
             recv = (await X_util.X_dqTimed(Com.qRX, 1000)).Trim();
-            if (!double.TryParse(recv, out Meas_Freq)) Meas_Freq = 0;
+            if (!double.TryParse(recv, NumberStyles.Float, CultureInfo.InvariantCulture, out Meas_Freq)) Meas_Freq = 0;
 
             return true;
         }

@@ -67,7 +67,7 @@ namespace TagState_v1
 
                 if (ch > 0)
                 {
-                    Com.qTX.Enqueue("rout:close (@10" + ch.ToString("0") + ")\r\n");
+                    Com.qTX.Enqueue("rout:close (@1" + ch.ToString("00") + ")\r\n");      // slot 1, two digit channel
                     System.Threading.Tasks.Task.Delay(300).Wait();
                     System.Diagnostics.Debug.WriteLine("DMM 300mS delay");
                     X_util.X_Clear(Com.qRX);
@@ -87,7 +87,7 @@ namespace TagState_v1
             Ktemp = Ktemp.Trim();
             double Vtemp = 0;
 
-            double.TryParse(Ktemp, out Vtemp);
+            double.TryParse(Ktemp, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out Vtemp);
             if (double.IsNaN(Vtemp)) Vtemp = 0;
             if (Vtemp > 100 || Vtemp < -100) Vtemp = 0;
 

@@ -127,7 +127,7 @@ namespace TagState_v1
         {
             double diff = Math.Abs(v1 - v2);
             if (diff == 0) return true;
-            double delta = 100 * diff / v1;
+            double delta = 100 * diff / Math.Abs(v1);
             if (delta <= percent) return true;
             else return false;
         }

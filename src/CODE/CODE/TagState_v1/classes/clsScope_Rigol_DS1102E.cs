@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
@@ -149,7 +150,7 @@ namespace TagState_v1
             string recv = await X_util.X_dqTimed(Com.qRX, 1000);
             recv = recv.Trim();
             double rtn = 0;
-            if (!double.TryParse(recv, out rtn)) rtn = 0;
+            if (!double.TryParse(recv, NumberStyles.Float, CultureInfo.InvariantCulture, out rtn)) rtn = 0;
             Vdiv[0] = rtn; //ch1 only supported
             return rtn;
 
@@ -164,7 +165,7 @@ namespace TagState_v1
                 return vdiv;
             }
             change_flag = true;
-            string comstr = ":" + chTostr(ch) + ":SCAL " + vdiv.ToString("#0.000"); ;
+            string comstr = ":" + chTostr(ch) + ":SCAL " + vdiv.ToString("#0.000", CultureInfo.InvariantCulture); ;
             Com.qTX.Enqueue(comstr);
             System.Threading.Tasks.Task.Delay(100).Wait();
             var vdiv_confirm = await Vdiv_get(ch);
@@ -182,7 +183,7 @@ namespace TagState_v1
             string recv = await X_util.X_dqTimed(Com.qRX, 1000);
             recv = recv.Trim();
             double rtn = 0;
-            if (!double.TryParse(recv, out rtn)) rtn = 0;
+            if (!double.TryParse(recv, NumberStyles.Float, CultureInfo.InvariantCulture, out rtn)) rtn = 0;
             Offset[0] = rtn; //ch1 only supported
 
             return rtn;
@@ -196,7 +197,7 @@ namespace TagState_v1
                 return offset;
             }
             change_flag = true;
-            string comstr = ":" + chTostr(ch) + ":OFFS " + offset.ToString("#0.000");
+            string comstr = ":" + chTostr(ch) + ":OFFS " + offset.ToString("#0.000", CultureInfo.InvariantCulture);
             Com.qTX.Enqueue(comstr);
             System.Threading.Tasks.Task.Delay(100).Wait();
             var offset_confirm = await Offset_get(ch);
@@ -214,7 +215,7 @@ namespace TagState_v1
             string recv = await X_util.X_dqTimed(Com.qRX, 1000);
             recv = recv.Trim();
             double rtn = 0;
-            if (!double.TryParse(recv, out rtn)) rtn = 0;
+            if (!double.TryParse(recv, NumberStyles.Float, CultureInfo.InvariantCulture, out rtn)) rtn = 0;
             TrigLvl = rtn;
             return rtn;
 
@@ -228,7 +229,7 @@ namespace TagState_v1
                 return triglvl;
             }
             change_flag = true;
-            string comstr = ":TRIG:EDGE:LEV " + triglvl.ToString("#0.000");
+            string comstr = ":TRIG:EDGE:LEV " + triglvl.ToString("#0.000", CultureInfo.InvariantCulture);
             Com.qTX.Enqueue(comstr);
             System.Threading.Tasks.Task.Delay(100).Wait();
             var triglvl_confirm = await TrigLevel_get();
@@ -263,7 +264,7 @@ namespace TagState_v1
             string recv = await X_util.X_dqTimed(Com.qRX, 1000);
             recv = recv.Trim();
             double rtn = 0;
-            if (!double.TryParse(recv, out rtn)) rtn = 0;
+            if (!double.TryParse(recv, NumberStyles.Float, CultureInfo.InvariantCulture, out rtn)) rtn = 0;
             Sdiv = rtn;
             return rtn;
 
@@ -276,7 +277,7 @@ namespace TagState_v1
                 return sdiv;
             }
             change_flag = true;
-            string comstr = ":TIM:SCAL " + sdiv.ToString("0.000000000");
+            string comstr = ":TIM:SCAL " + sdiv.ToString("0.000000000", CultureInfo.InvariantCulture);
             Com.qTX.Enqueue(comstr);
             System.Threading.Tasks.Task.Delay(100).Wait();
             var sdiv_confirm = await Sdiv_get();
@@ -301,8 +302,12 @@ namespace TagState_v1
             Com.qTX.Enqueue(":WAV:MODE NORMal");
             Com.qTX.Enqueue(":WAV:POIN:MODE?");
             var str5 = await X_util.X_dqTimed(Com.qRX, 1000);
+            X_util.X_Clear(Com.qRXraw);
             Com.qTX.Enqueue(":WAV:DATA?");
             Array.Clear(datab, 0, datab.Length);
+            for (int i = 0, t = 0; i < datab.Length && t < 1000; )            // read the binary answer, 1 s without a byte ends it
+                if (Com.qRXraw.TryDequeue(out datab[i])) { i++; t = 0; } else { await Task.Delay(10); t += 10; }
+            X_util.X_Clear(Com.qRX);                                            // its bytes also came in as text lines
 
             for (int cnt = wavDataOffset; cnt < datab.Count(); cnt++)
             {
@@ -334,13 +339,13 @@ namespace TagState_v1
             Com.qTX.Enqueue(comstr);
             recv = await X_util.X_dqTimed(Com.qRX, 1000);
             recv = recv.Trim();
-            if (!double.TryParse(recv, out Meas_Vpp)) Meas_Vpp = 0;
+            if (!double.TryParse(recv, NumberStyles.Float, CultureInfo.InvariantCulture, out Meas_Vpp)) Meas_Vpp = 0;
 
             comstr = ":MEAS:FREQ?";
             Com.qTX.Enqueue(comstr);
             recv = await X_util.X_dqTimed(Com.qRX, 1000);
             recv = recv.Trim();
-            if (!double.TryParse(recv, out Meas_Freq)) Meas_Freq = 0;
+            if (!double.TryParse(recv, NumberStyles.Float, CultureInfo.InvariantCulture, out Meas_Freq)) Meas_Freq = 0;
             return true;
         }
 
