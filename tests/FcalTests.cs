@@ -18,6 +18,27 @@ namespace Tests
             stg.SelectedItem = stg.Items.Cast<clsComConnect>().First(c => c.ConnectString == stage);
         }
 
+        /// connects, then starts a 6 point sweep over 10 mm into slot 3
+        static async Task<ComboBox> StartSweep(frmDMS f)
+        {
+            await Ports(f, "/dev/ttyUSB0", "/dev/ttyUSB1");
+            f.Get<TextBox>("txtFcal_Range").Text = "10";
+            f.Get<TextBox>("txtFcal_Pnts").Text = "6";
+            f.Get<TextBox>("txtFcal_delay").Text = "0.1";
+            f.Press("btnFcal_TW");
+            f.Press("btnFcalConnect");
+            ComboBox cals = f.Get<ComboBox>("cmbFcal_cals");
+            Assert.True(await FormHost.Until(() => cals.Items.Count == 24));
+            cals.SelectedIndex = 2;                  // slot 3 gets the new table
+            await Task.Delay(500);
+
+            Task<bool> home = FormHost.AnswerMessageBox("Stage will now move to home position");
+            f.Press("btnFcal_test");
+            Assert.True(await home);
+            Assert.True(await FormHost.AnswerMessageBox("Move to end point", DialogResult.No));
+            Assert.True(await FormHost.AnswerMessageBox("Start Cal", DialogResult.OK));
+            return cals;
+        }
 
         [Fact]
         public void J10_ConnectShowsLiveValuesOfTheStagePosition_AndTheCalChart()
@@ -46,22 +67,7 @@ namespace Tests
         {
             FormHost.Run(async f =>
             {
-                await Ports(f, "/dev/ttyUSB0", "/dev/ttyUSB1");
-                f.Get<TextBox>("txtFcal_Range").Text = "10";
-                f.Get<TextBox>("txtFcal_Pnts").Text = "6";
-                f.Get<TextBox>("txtFcal_delay").Text = "0.1";
-                f.Press("btnFcal_TW");
-                f.Press("btnFcalConnect");
-                ComboBox cals = f.Get<ComboBox>("cmbFcal_cals");
-                Assert.True(await FormHost.Until(() => cals.Items.Count == 24));
-                cals.SelectedIndex = 2;                  // slot 3 gets the new table
-                await Task.Delay(500);
-
-                Task<bool> home = FormHost.AnswerMessageBox("Stage will now move to home position");
-                f.Press("btnFcal_test");
-                Assert.True(await home);
-                Assert.True(await FormHost.AnswerMessageBox("Move to end point", DialogResult.No));
-                Assert.True(await FormHost.AnswerMessageBox("Start Cal", DialogResult.OK));
+                ComboBox cals = await StartSweep(f);
 
                 TextBox err = f.Get<TextBox>("txtFcal_err");
                 Assert.True(await FormHost.Until(() => cals.Items.Cast<clsCalTable>().Any(c => c.Slot == 3 && c.Descr == "TBC White"), 60000), "new table not in the list");
@@ -74,6 +80,21 @@ namespace Tests
                 Assert.InRange(table.Pnts.Last().Distance.ToDbl(clsUOM.E_UOM.mm), 9.99, 10.01);
                 f.Press("btnFcalConnect");
                 Assert.True(await FormHost.Until(() => apx.getFuncState("FcalConnect_loop") == apx.E_FuncState.off));
+            }, 120000);
+        }
+
+        [Fact]
+        public void J11_ConnectStoppedMidSweep_EndsTheSweepToo()
+        {
+            FormHost.Run(async f =>
+            {
+                await StartSweep(f);
+                Assert.True(await FormHost.Until(() => f.Get<TextBox>("txtFcal_status").Text == "cal:1", 30000));
+                f.Press("btnFcalConnect");
+                Assert.True(await FormHost.Until(() => apx.getFuncState("FcalConnect_loop") == apx.E_FuncState.off));
+                for (int i = 0; i < 60 && apx.getFuncState("calmove_") != apx.E_FuncState.off; i++)
+                    await FormHost.AnswerMessageBox("getTcalReq", DialogResult.OK, 500);    // the sensor is no longer read
+                Assert.Equal(apx.E_FuncState.off, apx.getFuncState("calmove_"));
             }, 120000);
         }
 

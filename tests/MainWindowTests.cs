@@ -28,6 +28,10 @@ namespace Tests
                 TabControl tabs = f.Get<TabControl>("tabcMain");
                 f.Get<Button>("btnMain_Graph").PerformClick();
                 Assert.Equal("Graph", tabs.SelectedTab.Text);
+                tabs.X_tabStatus("Display", false);     // with a tab hidden the menu still finds its tab
+                f.Get<Button>("btnMain_Graph").PerformClick();
+                Assert.Equal("Graph", tabs.SelectedTab.Text);
+                tabs.X_tabStatus("Display", true);
                 f.Get<Button>("btnMain_Admin").PerformClick();
                 Assert.Equal("Config", tabs.SelectedTab.Text);
 
