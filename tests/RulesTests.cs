@@ -143,8 +143,12 @@ namespace Tests
         public void Util_FirstPointOmitted_NoMatchingControlGivesTheDefault()
         {
             Assert.Equal(new[] { 6.0, 10.0 }, util.calArray(2, 10, 3, true, false, true));
-            Label def = new Label();
-            Assert.Same(def, util.FindCntr(new Panel(), "lbl", "_temp", def));
+            FormHost.Run(async f =>
+            {   // controls live on the form's thread only
+                TabPage tab = f.Get<TabPage>("tabConfig");
+                Assert.Same(tab, util.FindCntr(tab, "lbl", "_none", tab));
+                await Task.Delay(1);
+            });
         }
 
         [Fact]
