@@ -185,13 +185,7 @@ namespace TagState_v1
             Com.qTX.Enqueue(":WAV:BEGin");
             Com.qTX.Enqueue(":WAV:STATus?");
             var poo3 = await X_util.X_dqTimed(Com.qRX, 1000);
-            Com.RXrawSizeMax = Math.Max(Com.RXrawSizeMax, datab.Length);       // the whole answer must fit the raw queue
-            X_util.X_Clear(Com.qRXraw);
-            Com.qTX.Enqueue(":WAV:DATA?");
-            Array.Clear(datab, 0, datab.Length);
-            for (int i = 0, t = 0; i < datab.Length && t < 1000; )            // read the binary answer, 1 s without a byte ends it
-                if (Com.qRXraw.TryDequeue(out datab[i])) { i++; t = 0; } else { await Task.Delay(10); t += 10; }
-            X_util.X_Clear(Com.qRX);                                            // its bytes also came in as text lines
+            await QueryDatab(":WAV:DATA?");
             for (int cnt = wavDataOffset; cnt < datab.Count(); cnt++)
             {
                 byte b1 = datab[cnt];

@@ -131,6 +131,18 @@ namespace TagState_v1
             if (delta <= percent) return true;
             else return false;
         }
+
+        /// <summary>sends a data query and reads its binary answer into datab; 1 s without a byte ends it</summary>
+        protected async Task QueryDatab(string query)
+        {
+            Com.RXrawSizeMax = Math.Max(Com.RXrawSizeMax, datab.Length);       // the whole answer must fit the raw queue
+            X_util.X_Clear(Com.qRXraw);
+            Com.qTX.Enqueue(query);
+            Array.Clear(datab, 0, datab.Length);
+            for (int i = 0, t = 0; i < datab.Length && t < 1000; )
+                if (Com.qRXraw.TryDequeue(out datab[i])) { i++; t = 0; } else { await Task.Delay(10); t += 10; }
+            X_util.X_Clear(Com.qRX);                                            // its bytes also came in as text lines
+        }
         //====================initializers
 
         public async Task<bool> Init()
