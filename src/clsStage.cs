@@ -1,276 +1,260 @@
 using System;
-using System.Windows.Forms;
-using System.Data.SqlClient;
-using static TagState_v1.clsStage;
 using System.Threading.Tasks;
-using System.Diagnostics;
-using Stage = TagState_v1.clsStage;
-using static TagState_v1.Stage_old;
-using static TagState_v1.clsUOM;
-using System.Windows;
-using System.Data.SqlTypes;
+using System.Windows.Forms;
 
 namespace TagState_v1
 {
-    public class Stage_NEAT : Stage_old
+    public class clsStage
     {
-        public override string StageType()
-        {
-            return "NEAT";
-        }
-        public override async Task<bool> Init(clsComConnect comCon)
-        {
-            ComCon = comCon;
-            if (Com != null)
-            {
-                Com.Close();
-                await Task.Delay(100);
-            }
-            Com = new clsCom(ComCon, false);
-            Com.Open(9600);
-            if (!await Com.SendExpect("MED\r", "*", 1500))
-            {
-                MessageBox.Show("Stage not responding (Init-1)");
-                return false;
-            }
-            if (!await Com.SendExpect("MFD\r", "*", 1500))
-            {
-                MessageBox.Show("stage not responding (Init-2)");
-                return false;
-            }
-            return true;
-        }
-        public override async Task<bool> Wait(int maxWait_ms)
-        {
-            Stopwatch sw = Stopwatch.StartNew();
-            while (true)
-            {
-                if (await Com.SendExpect("RS\r", "F", 50)) return true;
-                if (sw.ElapsedMilliseconds > maxWait_ms) return false;
-            }
-        }
-        public override async Task<bool> HomeX()
-        {
-            DistUOM d = await ReadDist();
-            double deltaDist = d.ToDbl(E_UOM.mI);
-            int wait_ms = (int)deltaDist * 7 + 2500;
-            if(!await   Com.SendExpect("MH+\r", "*", 1500))
-            {
-                MessageBox.Show("stage not responding (Home-1)");
-                return false;
-            }
-            if(!await Wait(wait_ms))
-            {
-                MessageBox.Show("stage not responding (Home-2)");
-                return false;
-            }
-            return true;
-        }
-        public override async Task<bool> GotoDist(double dist, E_UOM uom)
-        {
-            double mI = UOMconvert(dist, uom, E_UOM.mI);
-            double deltaDist = Math.Abs(await ReadMils() - mI);
-            if (mI > 2000)
-            {
-                mI = 2000;
-                DialogResult res =
-                MessageBox.Show("Max range of stage exceeded (2 Inch max)",
-                "Range Error", MessageBoxButtons.OKCancel);
-                if (res == DialogResult.Cancel) return false;
-            }
-            if (mI < 0) mI = 0;
-            int Waitms = (int)deltaDist * 7 + 1000;
-            int TempI = (int)(mI * -100);
-            if (!await Com.SendExpect("MA " + TempI.ToString("#######0") + "\r", "*", Waitms))
-            {
-                MessageBox.Show("stage not responding (M1)");
-                return false;
-            }
-            Stopwatch sw = Stopwatch.StartNew();
-            if(!await Wait(Waitms))
-            { 
-                MessageBox.Show("stage not responding (M2)");
-                return false;
-            }
-            return true;
-        }
-        public override async Task<DistUOM> ReadDist()
-        {
-            Com.qRX.X_Clear(0);
-            Com.qTX.Enqueue("RE" + "\r");
-            string TempS = (await Com.qRX.X_dqTimed(1000)).Trim();
-            if (TempS == "") TempS = (await Com.qRX.X_dqTimed(1000)).Trim();
-            string TempI = TempS.Substring(TempS.IndexOf("E") + 1);
-            double TempCnts = Convert.ToDouble(TempI);
-            double mm = TempCnts / -10000;
-            return new DistUOM(mm, E_UOM.mm);
-        }
-    }
+        public enum E_stageType { none, NEAT, AIR, NEWPORT };
+        public E_stageType StageType {get;set; } = E_stageType.AIR;
+        public clsCom Com;
+        public clsComConnect ComCon = new clsComConnect();
+        private double AirX_mI { get; set; } = double.NaN;
 
+        public bool FullRange { get; set; } = true;
 
+        public async Task<bool> Init()
+        {
+            return await Init(ComCon, StageType);
+        }
 
-    public class Stage_NEWPORT : Stage_old
-    {
-        public override string StageType()
+        public async Task<bool> Init(ComboBox cmbStageCom, E_stageType stage = E_stageType.none)
         {
-            return "NEWPORT";
+            if (stage == E_stageType.none) stage = StageType;
+            bool okBool = false;
+            okBool = await Init((clsComConnect)cmbStageCom.SelectedItem, stage);
+            return okBool;
         }
-        public override async Task<bool> Init(clsComConnect comCon)
+
+        public async Task<bool> Init(clsComConnect comCon, E_stageType stage = E_stageType.none)
         {
-            ComCon = comCon;
-            if (Com != null)
+            if (stage == E_stageType.none) stage = StageType;
+            switch (stage)
             {
-                Com.Close();
-                Task.Delay(100).Wait();
+                case E_stageType.NEWPORT: return false;
+                case E_stageType.AIR:
+                    ComCon = comCon;
+                    if (Com != null) { Com.Close(); await Task.Delay(100); }
+                    Com = new clsCom(ComCon, true);
+                    return Com.Open(9600);
+                case E_stageType.NEAT: return false;
+                default: return true;
             }
-            Com = new clsCom(ComCon, false);
-            Com.Open(57600);
-            eStatus stat = await GetStatus();
-            if (stat == eStatus.notRef)
-            {
-                await Home(true);
-                stat = await GetStatus();
-            }
-            if (stat == eStatus.moving)
-            {
-                await Wait(9000);
-                stat = await GetStatus();
-            }
-            if (stat == eStatus.ready)
-            {
-                Com.qTX.Enqueue("1AC25" + "\r\n");
-                return true;
-            }
-            return false;
         }
-        public override async Task<bool> Wait(int maxWait_ms)
+ 
+        public async Task<bool> Home(bool Warn = true, double MaxDist = 0)
         {
-            Stopwatch sw = Stopwatch.StartNew();
-            eStatus stat = await GetStatus();
-            while (true)
+            DialogResult dres = DialogResult.OK;
+            if (Warn) dres = MessageBox.Show("Stage will now move to home position." +
+                "\r\nLoosen sensor tip to prevent damage.", "", MessageBoxButtons.OKCancel);
+            if (dres == DialogResult.Cancel) return false;
+            await HomeX();
+            if (MaxDist > 0)
             {
-                if (stat == eStatus.ready) return true;
-                if (sw.ElapsedMilliseconds > maxWait_ms)
+                dres = MessageBox.Show("Move to Max Distance?", "", MessageBoxButtons.YesNoCancel);
+                if (dres == DialogResult.Cancel) return false;
+                if (dres == DialogResult.Yes)
                 {
-                    break;
+                    await GotoMills(MaxDist);
+                    double MaxStop = await ReadMils();
+                    dres = MessageBox.Show("Stage will now move to home position.\r\nLoosen sensor tip to prevent damage." +
+                        "\r\nStage distance = " + MaxStop.ToString("###,##0.000"), "", MessageBoxButtons.OKCancel);
+                    if (dres == DialogResult.Cancel) return false;
+                    await HomeX();
                 }
-                Task.Delay(100).Wait();
-                stat = await GetStatus();
             }
-            return false;
+            return true;
         }
-        public override async Task<bool> HomeX()
-        {
-            eStatus stat = await GetStatus();
-            if (stat == eStatus.notRef)
-            {
-                MessageBox.Show(
-                    "Stage Configuration\r\n" +
-                    "Hard reset of home position!\r\n" +
-                    "Move target or tip");
-                Com.qTX.Enqueue("1OR" + "\r\n");
-                if (!await Wait(9000)) return false;
-            }
-            if (!await GotoDist(0.1, E_UOM.mm)) return false;
-            if (!await GotoDist(0, E_UOM.mm)) return false;
-            return await Wait(1000); 
-        }
-        public override async Task<bool> GotoDist(double dist, E_UOM uom)
-        {
-            double mm = UOMconvert(dist, uom, E_UOM.mm);
-            double mmMax = 50;
-            if(FullRange) mmMax = 100;
-            if (mm > mmMax)
-            {
-                mm = mmMax;
-                DialogResult res =
-                MessageBox.Show("Max range of stage exceeded",
-                "Range Error", MessageBoxButtons.OKCancel);
-                if (res == DialogResult.Cancel) return false;
-            }
-            mm *= -1;
-            string strcmd;
-            if (!FullRange) strcmd = "1PA" + mm.ToString("###0.######") + "\r\n";
-            else strcmd = "1PA" + (mm + 50).ToString("###0.######") + "\r\n";
 
-            Com.qTX.Enqueue(strcmd);
-            return await Wait(9000);
-        }
-        public override async Task<DistUOM> ReadDist()
+        public async Task<bool> HomeX()
         {
-            Com.qTX.Enqueue("1TP" + "\r\n");
-            string strDist = await Com.qRX.X_dqTimed(1000);
-            strDist = strDist.Trim();
-            if (strDist.Length < 3) return new DistUOM();
-            string strDist1 = strDist.Substring(3);
-            Double.TryParse(strDist1, out double distmm);
-            distmm *= -1;
-            if (FullRange) distmm += 50;
-            return new DistUOM(distmm, E_UOM.mm);
-        }
-        /* * * * * * NEWPORT STATUS * * * * *
-        the host can retrieve the current positioner error and state
-         of the controller with the command "TS?"
-
-        The error and state value are returned as a 18-bit hexadecimal number ("Positioner error and
-        state" as shown on the Front Panel display).
-
-        Newport MM4005 Motion Controller / Driver page 105*/
-
-            private enum eStatus
+            switch (StageType)
             {
-                unknown,
-                notRef,config,moving,ready,disabled,jogging,error
+                case E_stageType.AIR:
+                    bool stageOK = false;
+                    double deltaDist = await ReadMils();
+                    if (double.IsNaN(deltaDist)) deltaDist = 3000;
+                    int Waitms = (int)(deltaDist) * 15 + 2000;
+                    Com.Write("STOP\r");
+                    await Task.Delay(10);
+                    Com.Write("PFBOFF 0\r");
+                    await Task.Delay(10);
+                    stageOK = await Com.SendExpect("MA 0 3 1\r", "!", Waitms);
+                    if (!stageOK) MessageBox.Show("stage did not respond (H1)");
+                    AirX_mI = 0;
+                    break;
+                case E_stageType.none: break;
+                case E_stageType.NEAT: break;
+                case E_stageType.NEWPORT: break;
             }
-            private async Task<eStatus> GetStatus()
+            return true;
+        }
+
+        public async Task<bool> Wait(int maxWait_ms)
         {
-            if (Com.openState != clsCom.E_OpenState.Open) return eStatus.unknown;
-            Com.qTX.Enqueue("1TS" + "\r\n");
-            string strStatus = await Com.qRX.X_dqTimed(1000);
-            strStatus = strStatus?.Trim();
-            if (strStatus.Length < 8) return eStatus.error;
-            string strErr = strStatus.Substring(3, 4);
-            string strState = strStatus.Substring(7, 2);
-            eStatus stat;
-            switch (strState)
+            switch (StageType)
             {
-                case "14": 
-                    stat = eStatus.config;
-                    break;
-                case "1E":
-                case "28":
-                    stat = eStatus.moving;
-                    break;
-                case "32":
-                case "33":
-                case "34":
-                case "35":
-                    stat = eStatus.ready;
-                    break;
-                case "3C":
-                case "3E":
-                    stat = eStatus.disabled ;
-                    break;
-                case "46":
-                case "47":
-                    stat = eStatus.jogging ;
-                    break;
-                case "0A":
-                case "0B":
-                case "0C":
-                case "0D":
-                case "0E":
-                case "0F":
-                case "10":
-                case "11":
-                    stat = eStatus.notRef;
-                    break;
-                default: stat = eStatus.unknown; break;
+                case E_stageType.AIR: await Task.Delay(10); break;
+                case E_stageType.none: break;
+                case E_stageType.NEAT: break;
+                case E_stageType.NEWPORT: break;
             }
-            if (strErr != "0000") stat = eStatus.error;
-            return stat;
+            return true;
         }
+
+        public async Task<bool> GotoDist(double dist, clsUOM.E_UOM uom)
+        {
+            double mI = clsUOM.UOMconvert(dist, uom, clsUOM.E_UOM.mI);
+            switch (StageType)
+            {
+                case E_stageType.AIR:
+
+                    if (mI < 0) { mI = 0; MessageBox.Show("Range < 0 not allowed"); }
+                    if (mI > 3000)
+                    {
+                        mI = 3000;
+                        DialogResult res = MessageBox.Show("Max range of stage exceeded (3 Inch max)",
+                            "Range Error", MessageBoxButtons.OKCancel);
+                        if (res == DialogResult.Cancel) return false;
+                    }
+
+                    if (mI < 0.1) { mI = 0.1; }
+                    double deltaDist = 3000;
+                    if (!double.IsNaN(await ReadMils()))
+                    {
+                        clsUOM.DistUOM val = await ReadDist();
+                        deltaDist = Math.Abs(val.ToDbl(clsUOM.E_UOM.mI) - mI); // time proportinal to distance
+                    }
+
+                    int Waitms = (int)deltaDist * 15 + 2000; // time proportinal to distance
+                    int TempI = (int)(mI * -1270);
+                    bool stageOK = await Com.SendExpect("MA " + TempI.ToString("#######0") + " 3 1\r", "!", Waitms);
+                    if (!stageOK) MessageBox.Show("stage did not respond");
+                    AirX_mI = mI;
+                    return stageOK;
+
+                case E_stageType.none:
+                case E_stageType.NEWPORT:
+                default:
+                    return true;
+            }
+        }
+
+        public async Task<bool> GotoDist(clsUOM.DistUOM distUOM)
+        {
+            return await GotoDist(distUOM.Scalar, distUOM.UOM);
+        }
+
+
+        public async Task<bool> GotoMills(double mI)
+        {
+            return await GotoDist(mI, clsUOM.E_UOM.mI);
+        }
+
+        public async Task<clsUOM.DistUOM> ReadDist()
+        {
+            switch (StageType)
+            {
+                case E_stageType.NEWPORT: await Task.Delay(1); break;
+                case E_stageType.AIR: return new clsUOM.DistUOM(AirX_mI, clsUOM.E_UOM.mI);
+                case E_stageType.NEAT: await Task.Delay(1); break;
+                case E_stageType.none: await Task.Delay(1); break;
+            }
+            return new clsUOM.DistUOM(AirX_mI, clsUOM.E_UOM.mI);
+        }
+
+        public async Task<double> ReadMils()
+        {
+            clsUOM.DistUOM val = await ReadDist();
+            return val.ToDbl(clsUOM.E_UOM.mI);
+        }
+
+        public async Task<double> ReadMM()
+        {
+            clsUOM.DistUOM val = await ReadDist();
+            return val.ToDbl(clsUOM.E_UOM.mm);
+        }
+
+
 
     }
 
+    #region Stage_Abstract
+    public abstract class Stage_old
+    {
+        public enum E_stageType { none, NEAT, AIR, NEWPORT };
+        public clsCom Com;
+
+        public clsComConnect ComCon = new clsComConnect();
+        public bool FullRange { get; set; } = true;
+
+        public abstract string StageType();
+        public abstract Task<bool> Init(clsComConnect com);
+        public abstract Task<bool> HomeX();
+        public abstract Task<bool> Wait(int maxWait_ms);
+        public abstract Task<bool> GotoDist(double dist, clsUOM.E_UOM uom);
+        public abstract Task<clsUOM.DistUOM> ReadDist();
+
+        public async Task<bool> Init()
+        {
+            return await Init(ComCon);
+        }
+        public async Task<bool> Init(ComboBox cmbStageCom)
+        {
+            bool okBool = false;
+            okBool = await Init((clsComConnect)cmbStageCom.SelectedItem);
+            return okBool;
+        }
+
+        public async Task<bool> Home(bool Warn)
+        {
+            return await Home(Warn, 0);
+        }
+
+        public async Task<bool> Home(bool Warn, double MaxDist)
+        {
+            DialogResult DResult = DialogResult.OK;
+            if (Warn) DResult = MessageBox.Show("Stage will now move to home position." +
+                "\r\nLoosen sensor tip to prevent damage.", "", MessageBoxButtons.OKCancel);
+            if (DResult == DialogResult.Cancel) return false;
+            await HomeX();
+            if (MaxDist > 0)
+            {
+                DResult = MessageBox.Show("Move to Max Distance?", "", MessageBoxButtons.YesNoCancel);
+                if (DResult == DialogResult.Cancel) return false;
+                if (DResult == DialogResult.Yes)
+                {
+                    await GotoMills(MaxDist);
+                    double MaxStop = await ReadMils();
+                    DResult = MessageBox.Show("Stage will now move to home position.\r\nLoosen sensor tip to prevent damage." +
+                        "\r\nStage distance = " + MaxStop.ToString("###,##0.000"), "", MessageBoxButtons.OKCancel);
+                    if (DResult == DialogResult.Cancel) return false;
+                    await HomeX();
+                }
+            }
+
+            return true;
+        }
+
+        public async Task<bool> GotoDist(clsUOM.DistUOM distUOM)
+        {
+            return await GotoDist(distUOM.Scalar, distUOM.UOM);
+        }
+
+
+        public async Task<bool> GotoMills(double mI)
+        {
+            return await GotoDist(mI, clsUOM.E_UOM.mI);
+        }
+
+        public async Task<double> ReadMils()
+        {
+            clsUOM.DistUOM val = await ReadDist();
+            return val.ToDbl(clsUOM.E_UOM.mI);
+        }
+
+
+    }
+    #endregion
 }
