@@ -65,7 +65,7 @@ namespace TagState_v1
 			}
 		}
 
-		private bool hb(string msg, bool rtn = false)
+		private bool OpenRtn(string msg, bool rtn = false)
 		{
 			if (!rtn)
 			{
@@ -269,7 +269,7 @@ namespace TagState_v1
 			switch (Connect.comType)
 			{
 				case eComTypes.RS232:
-					if (Connect.ConnectString == "") return hb("Open Failed: invalid RS232 port string");
+					if (Connect.ConnectString == "") return OpenRtn("Open Failed: invalid RS232 port string");
 					if (Connect.BPS < 300) Connect.BPS = 19200;
 					com = new SerialPort(Connect.ConnectString, Connect.BPS);
 					com.NewLine = "\n";
@@ -282,7 +282,7 @@ namespace TagState_v1
 					}
 					catch (Exception x)
 					{
-						return hb("Open Failed:" + x.ToString());
+						return OpenRtn("Open Failed:" + x.ToString());
 					}
 					break;
 				case eComTypes.FTDI:
@@ -297,7 +297,7 @@ namespace TagState_v1
 						if (ftdi.IsOpen) ftdi.Close();
 						ftstatus = ftdi.OpenByDescription(Connect.ConnectString);
 						if (ftstatus != FTDI.FT_STATUS.FT_OK)
-							return hb("Open Failed:FTDI status");
+							return OpenRtn("Open Failed:FTDI status");
 						ftdi.SetBaudRate((uint)Connect.BPS);
 						ftdi.SetTimeouts(2000, 2000);
 						ftdi.SetDataCharacteristics(8, 0, 0);
@@ -306,16 +306,16 @@ namespace TagState_v1
 						ftdi.SetRTS(true);
 					}                   
 					catch (Exception ex)
-					{ return hb("Open Failed:" + ex.ToString()); }
+					{ return OpenRtn("Open Failed:" + ex.ToString()); }
 					break;
 				case eComTypes.WIFI:
 					if (Connect.IPdicVal == null)
 					{
-						return hb("open failed: IP not assigned");
+						return OpenRtn("open failed: IP not assigned");
 					}
 					if (!WifiOn)
 					{
-						return hb("open failed: WiFi loop not running");
+						return OpenRtn("open failed: WiFi loop not running");
 					}
 					break;
 				default:
@@ -324,7 +324,7 @@ namespace TagState_v1
 			}
 			if (!b)
 			{
-				return hb("Open Failed"); 
+				return OpenRtn("Open Failed"); 
 			}
 			else
 			{   // Open Succesful
@@ -332,7 +332,7 @@ namespace TagState_v1
 				X_util.X_Clear(qRX); //Member:RX ConcurrentQueue
 				openState = E_OpenState.Open;
 				TqueByteRx = Task.Run(RdWrLoopAsync);
-				return hb("",true);
+				return OpenRtn("",true);
 			}
 		}
 		public bool Open(clsComConnect connect)

@@ -19,11 +19,11 @@ namespace TagState_v1
         public clsCom Com { get; set; }                               //low level com port functions
         public clsT Tlast
         {
-            get => gv;
-            set => gv = value;
+            get => tlast;
+            set => tlast = value;
         }
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private clsT gv = default;
+        private clsT tlast = default;
 
         public ConcurrentQueue<clsT> qT { get; set; } = new ConcurrentQueue<clsT>();            //log queue
         public SortedDictionary<int, clsCalTable> CalTables { get; set; }             //basically a dictionary of calTables   0=empty/not trained
@@ -31,11 +31,11 @@ namespace TagState_v1
         public clsCalTable CalNew { get; set; } = null;                               //CalTable used for calibration
         public clsT Tcal
         {
-            get => gw;                                  //save T for later display of resistance and signal.
-            set => gw = value;
+            get => tcal;                                  //save T for later display of resistance and signal.
+            set => tcal = value;
         }
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private clsT gw = default;
+        private clsT tcal = default;
 
         public List<clsT> CalConfirmL { get; set; } = new List<clsT>();                //list of confirmation steps for a cal table 
         public List<clsUOM.DistUOM> CalDistL { get; set; } = new List<clsUOM.DistUOM>();//list of column A distances as DistUOM objects  
@@ -91,18 +91,18 @@ namespace TagState_v1
             //if CalReload.Status < 0, MSgboxError controls message for the status code.
             //Also, updates array with target so caller doesn't have to call getTarget separately.
             #region "check port connection"
-            if (Com == null) return await gx("Com=null", -1);     //Com object never created
-            if (Com.Connect == null) return await gx("Com.Connect=null", -1); //comd object not initailized yet.
+            if (Com == null) return await SyncRtn("Com=null", -1);     //Com object never created
+            if (Com.Connect == null) return await SyncRtn("Com.Connect=null", -1); //comd object not initailized yet.
 
             if (Com.Connect.comType == ComUtil.eComTypes.WIFI)
             {
-                if (Com.Connect.IPdicVal == null) return await gx("IP dictionary not setup", -1);    //Setup IP dictionary for WiFi adaptor
+                if (Com.Connect.IPdicVal == null) return await SyncRtn("IP dictionary not setup", -1);    //Setup IP dictionary for WiFi adaptor
             }
 
             if (Com.openState != clsCom.E_OpenState.Open) Com.Open();  //open port if not done already
             if (Com.openState != clsCom.E_OpenState.Open) {
                 System.Diagnostics.Debug.WriteLine($"Connection closed: {Com.Connect.Name}");
-                return await gx("", -1);                         //Comm Port error not allowed
+                return await SyncRtn("", -1);                         //Comm Port error not allowed
 
             }
             #endregion
@@ -111,13 +111,13 @@ namespace TagState_v1
             //Set new Cal if C.SendNewCal
             if (sendNewCal && calsInitialized && configInitialized)
             {
-                if (!await SetCal()) return await gx("SetCal failed", -1);
+                if (!await SetCal()) return await SyncRtn("SetCal failed", -1);
             }
 
             //init must happen after Setcal since we may edit config which needs SetCFg()
             if (ForceInit || !configInitialized)
             {
-                if (!await GetConfig()) return await gx("GetConfig failed", -1);
+                if (!await GetConfig()) return await SyncRtn("GetConfig failed", -1);
             }
 
             //updates CalTables** required before calling getTarget
@@ -125,7 +125,7 @@ namespace TagState_v1
             {
                 if (!await GetCals()) {
                     System.Diagnostics.Debug.WriteLine($"cal load failed-retry");
-                    if (!await GetCals()) return await gx("GetCal failed", -1);
+                    if (!await GetCals()) return await SyncRtn("GetCal failed", -1);
                 }
                 System.Diagnostics.Debug.WriteLine($"cal loading complete");
             }
@@ -144,7 +144,7 @@ namespace TagState_v1
             //logic to sync any configuration variable changes.
             if (C.configWrPending(false))
             {
-                if (!await SetConfig()) return await gx("SetConfig failed", -1);
+                if (!await SetConfig()) return await SyncRtn("SetConfig failed", -1);
             }
 
             //handle standby mode
@@ -152,14 +152,14 @@ namespace TagState_v1
             {
                 Tlast = new clsT();
                 await Task.Delay(10);
-                return await gx("", 0);
+                return await SyncRtn("", 0);
             }
 
             #endregion
 
             #region "Do GetTarget and analyze"
             //sets Target. done in case of a single test call of Sync()
-            if (!await GetTarget()) return await gx("GetTarget failed", -1);
+            if (!await GetTarget()) return await SyncRtn("GetTarget failed", -1);
 
             if (getTcal)      //save last analyzed target as Tcal
             {
@@ -167,7 +167,7 @@ namespace TagState_v1
                 getTcal = false;
             }
 
-            return await gx("", 0);
+            return await SyncRtn("", 0);
             #endregion
         }
 
@@ -193,8 +193,8 @@ namespace TagState_v1
             //We then query the CalTables for the actual slot statusa dn descr to re-populaate the data for the pc. should be same as CalNew. 
             if (!sendNewCal) return true;
             sendNewCal = false;
-            if (CalNew == null) return await gy("sendNewCal with null cal object", false);
-            if (!CalNew.ValidData(false, C.calTableMax.Val)) return await gy("setCal called but NewCal not valid", false);
+            if (CalNew == null) return await QuietRtn("sendNewCal with null cal object", false);
+            if (!CalNew.ValidData(false, C.calTableMax.Val)) return await QuietRtn("setCal called but NewCal not valid", false);
 
             DMSstate = E_DMSstate.setCal;
 
@@ -268,8 +268,8 @@ namespace TagState_v1
             //all points are sent with the header in a single command line.
             if (!sendNewCal) return true;
             sendNewCal = false;
-            if (CalNew == null) return await gz($"sendNewCal with null cal object", false);
-            if (!CalNew.ValidData(false, C.calTableMax.Val)) return await gz($"setCal called but CalNew not valid", false);
+            if (CalNew == null) return await SetCalRtn($"sendNewCal with null cal object", false);
+            if (!CalNew.ValidData(false, C.calTableMax.Val)) return await SetCalRtn($"setCal called but CalNew not valid", false);
 
             DMSstate = E_DMSstate.setCal;
             StringBuilder strSet = new StringBuilder();
@@ -290,9 +290,9 @@ namespace TagState_v1
                     CalNew.Pnts[cnt].snr.ToString());
             //send command
             writeCLIrtn cli = await TxRxCLI(strSet.ToString(), false);
-            if (cli.Err) return await gz("strSet error on TxRx", false);
+            if (cli.Err) return await SetCalRtn("strSet error on TxRx", false);
             //if no error the CalTables in the DMS=the same as used in calculations
-            return await gz("", true);
+            return await SetCalRtn("", true);
         }
 
         public enum RdCLIfilter { target, notTarget, any };
@@ -635,7 +635,7 @@ namespace TagState_v1
             foreach (int cali in lstC)
             {   //read all the tables into calTables***
                 writeCLIrtn rtn = await TxRxCLI("getCal calTable " + cali.ToString(), false); //at time or writing, api not update to include optional calTable
-                if (rtn.Err) return ha($"cal table error:{cali}", false);
+                if (rtn.Err) return GetCalsRtn($"cal table error:{cali}", false);
 
                 cal = new clsCalTable();
                 cal.Channel = 1;
@@ -646,35 +646,35 @@ namespace TagState_v1
                     {   //alternate command word and value
                         case "channel":             //not in api as of Jun 2024
                             if (!int.TryParse(rtn.lstCLI[i + 1], out cal.Channel))
-                                return ha("cal " + cali.ToString() + " ch", false);
+                                return GetCalsRtn("cal " + cali.ToString() + " ch", false);
                             break;
                         case "RCgain":             //not in api as of Jun 2024
                             if (!int.TryParse(rtn.lstCLI[i + 1], out cal.RCgain))
-                                return ha("cal " + cali.ToString() + " RCgain", false);
+                                return GetCalsRtn("cal " + cali.ToString() + " RCgain", false);
                             break;
 
                         case "calTable":
                             if (!int.TryParse(rtn.lstCLI[i + 1], out cal.Slot))         //calTable number in DMS
-                                return ha("cal " + cali.ToString() + " calTable", false);
+                                return GetCalsRtn("cal " + cali.ToString() + " calTable", false);
                             break;
                         case "descr":
                             cal.Descr = rtn.lstCLI[i + 1];                                  //calTable name
                             if (cal.Descr.Length > 24 || cal.Descr.Length == 0)
-                                return ha("cal " + cali.ToString() + " descr", false);
+                                return GetCalsRtn("cal " + cali.ToString() + " descr", false);
                             break;
                         case "gain":
                             if (!int.TryParse(rtn.lstCLI[i + 1], out cal.Gain))
-                                return ha("cal " + cali.ToString() + " gain", false);
+                                return GetCalsRtn("cal " + cali.ToString() + " gain", false);
                             break;
                         case "pntCnt":
                             if (!int.TryParse(rtn.lstCLI[i + 1], out int pntCntTemp))
-                                return ha("cal " + cali.ToString() + " pntCnt", false);
+                                return GetCalsRtn("cal " + cali.ToString() + " pntCnt", false);
                             break;
                         case "points":
                             string[] pnts = util.lineSplit(rtn.lstCLI[i + 1]).ToArray();  //string with space sparator
                             lstPnts.Clear();
                             if (pnts.Length % 3 > 0)
-                                return ha("cal " + cali.ToString() + " points length", false);
+                                return GetCalsRtn("cal " + cali.ToString() + " points length", false);
                             for (int cnt = 0; cnt < pnts.Length; cnt += 3)
                             {
                                 clsCalPnt cp = new clsCalPnt();              //temp clsCalPnt structure
@@ -683,9 +683,9 @@ namespace TagState_v1
                                 cp.Distance.Scalar = d1;
                                 cp.Distance.UOM = C.uom.Val;
                                 if (!double.TryParse(pnts[cnt + 1], out cp.signal))
-                                    return ha("cal " + cali.ToString() + " points Y", false);
+                                    return GetCalsRtn("cal " + cali.ToString() + " points Y", false);
                                 if (!int.TryParse(pnts[cnt + 2], out cp.snr))
-                                    return ha("cal " + cali.ToString() + " points Z", false);
+                                    return GetCalsRtn("cal " + cali.ToString() + " points Z", false);
                                 lstPnts.Add(cp);                                       //all the points   
                             }
                             cal.Pnts = lstPnts.ToList();                               //copy of temp list for each cal table
@@ -849,7 +849,7 @@ namespace TagState_v1
         }
 
         //helper to both return and display the error message in a standard way
-        async Task<(int er, bool delta)> gx(string str = "", int status = -1)   //we aren't going to do . status = 2)
+        async Task<(int er, bool delta)> SyncRtn(string str = "", int status = -1)   //we aren't going to do . status = 2)
         {
             if (str != "")
             {
@@ -874,14 +874,14 @@ namespace TagState_v1
         }
 
         //helper to return a value in a standard way (the message is not displayed)
-        internal static async Task<bool> gy(string msg = "", bool rtn = false)   //we aren't going to do . status = 2)
+        internal static async Task<bool> QuietRtn(string msg = "", bool rtn = false)   //we aren't going to do . status = 2)
         {
             await Task.Delay(1);
             return rtn;
         }
 
         //helper to both return and display the error message in a standard way. the difference is that setCal still has to clear some variables
-        async Task<bool> gz(string msg = "", bool rtn = false)   //we aren't going to do . status = 2)
+        async Task<bool> SetCalRtn(string msg = "", bool rtn = false)   //we aren't going to do . status = 2)
         {
             if (msg != "") MessageBox.Show(msg);
             await Task.Delay(1);
@@ -891,7 +891,7 @@ namespace TagState_v1
         }
 
         //helper to both return and display the error message in a standard way
-        bool ha(string msg = "", bool rtn = false)
+        bool GetCalsRtn(string msg = "", bool rtn = false)
         {
             CalTables.Clear();
             calsInitialized = false;

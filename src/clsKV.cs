@@ -35,7 +35,7 @@ namespace TagState_v1
             clsKV[] kvNew= new clsKV[cnt];
             for (int i = 0; i < cnt; i++)
             {
-                int Ndx=hc((E_Key)i);
+                int Ndx=KeyIndex((E_Key)i);
                 if (Ndx < 0)
                 {
                     MessageBox.Show("ERROR:E_key could not be found in KVA, index:"+ ((E_Key)i).ToString());
@@ -108,7 +108,7 @@ namespace TagState_v1
             return 0;
 
         }
-        private int hc(E_Key key)
+        private int KeyIndex(E_Key key)
         {
             for (int i = 0; i < KVA.Length; i++)
             {

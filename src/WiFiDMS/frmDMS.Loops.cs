@@ -64,7 +64,7 @@ namespace TagState_v1
             return rtn;
         }
 
-        async Task<int> WiFiSensorScan(Button cntr, string msg = "", int rtn = -1)
+        async Task<int> WiFiSensor_loopEnd(Button cntr, string msg = "", int rtn = -1)
         {
             if (msg != "") MessageBox.Show(msg);
             Task<bool>[] taskA = new Task<bool>[dmsA.Length];
@@ -88,7 +88,7 @@ namespace TagState_v1
             return rtn;
         }
 
-        async Task<int> WiFiSensorScan_loop(Button cntr, string msg = "", int rtn = -1)
+        async Task<int> WiFiStart_loopEnd(Button cntr, string msg = "", int rtn = -1)
         {
             System.Text.StringBuilder sb;
             List<Task<bool>> lstTaskStop;
@@ -190,11 +190,11 @@ namespace TagState_v1
                 {
                     if (dmsA[i] == null) continue;
                     flgRx = true;
-                    if (G_TaskSyncA[i].Result.Item1 != 0) {rtn = await WiFiSensorScan(cntr, dmsA[i].C.serial.ToString()+"/sensor read failed"); return rtn;}
+                    if (G_TaskSyncA[i].Result.Item1 != 0) {rtn = await WiFiSensor_loopEnd(cntr, dmsA[i].C.serial.ToString()+"/sensor read failed"); return rtn;}
                 }
                 if (flgRx == false)     
                 {
-                    rtn= await WiFiSensorScan(cntr, "sensor group is null");
+                    rtn= await WiFiSensor_loopEnd(cntr, "sensor group is null");
                     return rtn;
                 }
                 flgRx = false;
@@ -298,11 +298,11 @@ namespace TagState_v1
                     }
                 }
             }
-            int endRtn = await WiFiSensorScan(cntr, "", 0);
+            int endRtn = await WiFiSensor_loopEnd(cntr, "", 0);
             return endRtn;
         }
 
-        async Task<bool> FcalMoveToNextCal(Button btn, clsStage stage, string localName, bool calRtn = false)
+        async Task<bool> CalmoveEnd(Button btn, clsStage stage, string localName, bool calRtn = false)
         {
             X_tagBtn.X_BackColor(btn, util.Colors.Yellow);
             await stage.GotoDist(0, clsUOM.E_UOM.mm);

@@ -84,8 +84,7 @@ namespace TagState_v1
             X_tagBtn.X_BackColor(btnWiFiStart, util.Colors.Green);
             Task<bool> TaskRtn = clsCom.StartUdpQ(WiFiDataUpdate);
             for (int i = 0; i < 10 && !clsCom.WifiOn; i++) await Task.Delay(9);
-            int hf(string msg, int rtn) => WiFiSensorScanEnd(msg, rtn);
-            if (!clsCom.WifiOn) hf("WiFi loop failed to start", -1);
+            if (!clsCom.WifiOn) WiFiSensorScanEnd("WiFi loop failed to start", -1);
 
             System.Diagnostics.Stopwatch sw = System.Diagnostics.Stopwatch.StartNew();
             if (clsCom.NetPack != null) lblStatus2.Text = "rssi:" + clsCom.NetPack.SignalStrength;
@@ -101,7 +100,7 @@ namespace TagState_v1
                 }
 
             }
-            return hf("", -1);
+            return WiFiSensorScanEnd("", -1);
         }
 
         private void WiFiDataUpdate()
@@ -161,13 +160,12 @@ namespace TagState_v1
         async private Task<int> WiFiStart_loop(Button cntr = null, bool wifi_Usb = true)  
         {
             if (apx.funcState(strWiFiStart)) return 1;
-            Task<int> hg(string msg, int rtn) => WiFiSensorScan_loop(cntr, msg, rtn);
             if (cntr != null) X_tagBtn.X_BackColor(cntr, util.Colors.Yellow);
             btnWiFiStart.Enabled = false;
             btnUsbConnect.Enabled = false;
             btnFcalConnect.Enabled = false;
 
-            if (!clsCom.WifiOn) return await hg("WiFi Scan not running", -1);
+            if (!clsCom.WifiOn) return await WiFiStart_loopEnd(cntr, "WiFi Scan not running", -1);
 
             TextBox[] txtWifiSnRxA = { txtWifiSnR1, txtWifiSnR2, txtWifiSnR3, txtWifiSnR4 };
             for (int i = 0; i < dmsA.Count(); i++) 
@@ -182,7 +180,7 @@ namespace TagState_v1
 
             bool allNull = true;
             foreach (clsDMS e in dmsA) { if (e != null) allNull = false; }
-            if(allNull) return await hg("no WiFi sensors found", -1);
+            if(allNull) return await WiFiStart_loopEnd(cntr, "no WiFi sensors found", -1);
 
             for (int i = 0; i < dmsA.Count(); i++) //init all dms modules
             {
@@ -197,7 +195,7 @@ namespace TagState_v1
             {
                 cmbConfig_rowSelect.Items.Add("row " + i);
                 if (dmsA[i] == null) { continue; }
-                if (G_TaskSyncA[i].Result.er != 0) return await hg("Module connect failed (init)", -1);
+                if (G_TaskSyncA[i].Result.er != 0) return await WiFiStart_loopEnd(cntr, "Module connect failed (init)", -1);
             }
             cmbConfig_rowSelect.SelectedIndex = 0;
 
@@ -206,7 +204,7 @@ namespace TagState_v1
 
             int loopRtn = await WiFiSensor_loop(cntr);
 
-            return await hg("", loopRtn);
+            return await WiFiStart_loopEnd(cntr, "", loopRtn);
         }
 
         async private void btnWifiDMStest_Click(object sender, EventArgs e)
@@ -269,12 +267,11 @@ namespace TagState_v1
             if (cntr != null) X_tagBtn.X_BackColor(cntr, util.Colors.Yellow);
             X_tagBtn.X_Reset(btnFcal_test);
 
-            Task TaskCM = null;
-            int hg(string msg, int rtn) => FcalConnectEnd(cntr, TaskCM as Task<bool>, msg, rtn);
+            Task<bool> TaskCM = null;
 
             dmsA[0] = new clsDMS(cmbFcal_com);
             var dmsRtn = await dmsA[0].Sync(false);
-            if (dmsRtn.er != 0) return hg("dms not responding", 1);
+            if (dmsRtn.er != 0) return FcalConnectEnd(cntr, TaskCM, "dms not responding", 1);
 
             G_TtoLbl_Fcal = new clsDMStoControl.clsTtolabel();
             G_TtoLbl_Fcal.setDisplayControls(tabF_Cal, "");
@@ -304,7 +301,7 @@ namespace TagState_v1
                 CtoCntr.cntrToC(dmsA[0]);
              
                 dmsRtn = await dmsA[0].Sync(false);
-                if (dmsRtn.er != 0) return hg("dms not responding", 2);
+                if (dmsRtn.er != 0) return FcalConnectEnd(cntr, TaskCM, "dms not responding", 2);
 
                 if (dmsRtn.delta)
                 {
@@ -321,7 +318,7 @@ namespace TagState_v1
 
                 if (apx.getFuncState(nameof(FcalConnect_loop)) != apx.E_FuncState.run) break;
             }
-            return hg("", 0);
+            return FcalConnectEnd(cntr, TaskCM, "", 0);
         }
 
         async Task<bool> Calmove(Button btn)
@@ -330,11 +327,10 @@ namespace TagState_v1
             if (apx.funcState(localName)) return false;
 
             clsStage stage = new clsStage();
-            Task<bool> hg(bool rtn) => FcalMoveToNextCal(btn, stage, localName, rtn);
             X_tagBtn.X_BackColor(btn, util.Colors.Green);
             cmbFcal_cals.Enabled = false;
 
-            if (!await stage.Init(cmbFcal_stage, clsStage.E_stageType.AIR)) return await hg(false);
+            if (!await stage.Init(cmbFcal_stage, clsStage.E_stageType.AIR)) return await CalmoveEnd(btn, stage, localName, false);
 
             dmsA[0].CalDistL = util.calArrayUOM(dmsA[0].C.uom.Val, 0, txtFcal_Range.X_toDbl("range error", 1d, 0.1, 100d), (int)txtFcal_Pnts.X_toInt("pnt cnt error", 51));
             dmsA[0].CalConfirmErrL = new List<clsUOM.DistUOM>();
@@ -351,7 +347,7 @@ namespace TagState_v1
             }
 
             var rtnSC = MessageBox.Show("Start Cal", "", MessageBoxButtons.OKCancel);
-            if (rtnSC == DialogResult.Cancel) return await hg(false);
+            if (rtnSC == DialogResult.Cancel) return await CalmoveEnd(btn, stage, localName, false);
 
             clsChart calCht = new clsChart(chtFCal, clsChart.E_ContextMenu.none);
 
@@ -360,7 +356,7 @@ namespace TagState_v1
             int newCalSlot = selCal.Slot;
             for (int pnt = 0; pnt < dmsA[0].CalDistL.Count; pnt++)
             {
-                if (apx.getFuncState(localName) != apx.E_FuncState.run) return await hg(false);
+                if (apx.getFuncState(localName) != apx.E_FuncState.run) return await CalmoveEnd(btn, stage, localName, false);
 
                 await stage.GotoDist(dmsA[0].CalDistL[pnt]);
                 await Task.Delay((int)(txtFcal_delay.X_toDbl() * 1000));
@@ -404,7 +400,7 @@ namespace TagState_v1
             txtFcal_err.Clear();
             for (int pnt = 1; pnt < dmsA[0].CalDistL.Count; pnt++)
             {
-                if (apx.getFuncState(localName) != apx.E_FuncState.run) return await hg(false);
+                if (apx.getFuncState(localName) != apx.E_FuncState.run) return await CalmoveEnd(btn, stage, localName, false);
 
                 await stage.GotoDist(dmsA[0].CalDistL[pnt]);
 
@@ -442,7 +438,7 @@ namespace TagState_v1
                 G_chtFcal.DisplayConfirm(dmsA[0]);
             }
             dmsA[0].sendNewCal = true;
-            return await hg(true);
+            return await CalmoveEnd(btn, stage, localName, true);
         }
 
 
