@@ -385,7 +385,6 @@ namespace TagState_v1
 				}
 				await Task.Delay(1);
 			}
-			string stest = sb.ToString();
 			return false;
 		}
 		public static (IPAddress address, IPAddress mask, IPAddress bc) IPinfo()
@@ -520,7 +519,7 @@ namespace TagState_v1
 						iPdicVal.serial = ser;
 						iPdicVal.Name = ser.ToString() + " " + rx.RemoteEndPoint.Address.ToString();
 						iPdicVal.IP = rxP.IP;
-						bool b = dicWiFiRx.TryAdd(rx.RemoteEndPoint.Address, iPdicVal);
+						dicWiFiRx.TryAdd(rx.RemoteEndPoint.Address, iPdicVal);
 						if (uiUpdate != null) uiUpdate();
 					}
 					dicWiFiRx[rx.RemoteEndPoint.Address].WiFiRxQ.Enqueue(rxP);

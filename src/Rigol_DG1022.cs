@@ -24,7 +24,7 @@ namespace TagState_v1
             // query output state
             Com.qTX.Enqueue("OUTP?");
             Task.Delay(100).Wait();
-            string outpstr = await X_util.X_dqTimed(Com.qRX, 1000);
+            await X_util.X_dqTimed(Com.qRX, 1000);
 
             return true;
         }

@@ -184,7 +184,7 @@ namespace TagState_v1
             Com.qTX.Enqueue(":WAV:RESet");
             Com.qTX.Enqueue(":WAV:BEGin");
             Com.qTX.Enqueue(":WAV:STATus?");
-            var poo3 = await X_util.X_dqTimed(Com.qRX, 1000);
+            await X_util.X_dqTimed(Com.qRX, 1000);
             await QueryDatab(":WAV:DATA?");
             for (int cnt = wavDataOffset; cnt < datab.Count(); cnt++)
             {

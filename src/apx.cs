@@ -16,7 +16,6 @@ namespace TagState_v1
         {
             E_FuncState r = getFuncState(name);
             E_FuncState s = r;
-            bool ret = true;
 
             switch (r)
             {

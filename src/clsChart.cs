@@ -439,7 +439,7 @@ namespace TagState_v1
 
                 clsT t = new clsT();
                 t.signal = dms.CalConfirmL[i].signal;
-                bool ok = dms.sigToDist(ref t, dms.CalNew );
+                dms.sigToDist(ref t, dms.CalNew );
                 DistUOM diff = dms.CalConfirmL[i].calDist - t.distnC;  // measured cal distance - convert -> distance (should be same)
 
                 lst.Add(diff);

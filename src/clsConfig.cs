@@ -525,7 +525,6 @@ namespace TagState_v1
         {
             if (cmb == null) return;
             cmb.Items.Clear();
-            List<clsCmbAvg> lst = new List<clsCmbAvg>();
             for(int i = 1; i <= this.avgMax.Val; i++)
             {
                 clsCmbAvg cmbi = new clsCmbAvg();

@@ -806,8 +806,6 @@ namespace TagState_v1
         {   //interpolate distance given signal, a ByRef TargetStatus structure, and a calTable
             bool ltHardResistance = C.RCDcode.Val != "D" && C.RCDcode.Val != "d"; //don't calculate resistance in this DMS mode. 
 
-            int gain = C.gain.Val;
-
             var calPnts = calTable.Pnts;
             if (calPnts == null || calPnts.Count < 3) return false;    //need at least two sets of values (3 to ignore low valued head item)
 

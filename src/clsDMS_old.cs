@@ -1134,7 +1134,7 @@ namespace TagState_v1
                     return;
                 }
                 double val;
-                int rows = (int)(Dt.Rows.Count);
+                int rows = Dt.Rows.Count;
                 for (int i = 0; i < rows; i++)
                 {
                     val = (double)Dt.Rows[i]["Distance"];

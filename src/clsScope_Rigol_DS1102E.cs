@@ -301,7 +301,7 @@ namespace TagState_v1
             Com.qTX.Enqueue(":RUN");
             Com.qTX.Enqueue(":WAV:MODE NORMal");
             Com.qTX.Enqueue(":WAV:POIN:MODE?");
-            var str5 = await X_util.X_dqTimed(Com.qRX, 1000);
+            await X_util.X_dqTimed(Com.qRX, 1000);
             await QueryDatab(":WAV:DATA?");
 
             for (int cnt = wavDataOffset; cnt < datab.Count(); cnt++)

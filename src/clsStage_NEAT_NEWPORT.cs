@@ -86,7 +86,6 @@ namespace TagState_v1
                 MessageBox.Show("stage not responding (M1)");
                 return false;
             }
-            Stopwatch sw = Stopwatch.StartNew();
             if(!await Wait(Waitms))
             { 
                 MessageBox.Show("stage not responding (M2)");

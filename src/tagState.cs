@@ -410,7 +410,7 @@ namespace TagState_v1
 
       private static async void lbl_Click(object sender, EventArgs e)
       {
-         if(apx.funcState("lbl_Click")) return;
+         if(apx.funcState(nameof(lbl_Click))) return;
 
          Label c = (Label)sender;
 
@@ -447,7 +447,7 @@ namespace TagState_v1
 
          btn.Dispose();
          c.Show();
-         apx.setFuncState(apx.E_FuncState.off,"lbl_Click");
+         apx.setFuncState(apx.E_FuncState.off,nameof(lbl_Click));
       }
 
       private static void lblBtn_Click(object sender, EventArgs e)

@@ -32,7 +32,7 @@ namespace TagState_v1
             if (msg != "") MessageBox.Show(msg);
             com.Close();
             if (cntr != null) X_tagBtn.X_Reset(cntr);
-            apx.setFuncState(apx.E_FuncState.off, "TermLoop");
+            apx.setFuncState(apx.E_FuncState.off, nameof(TermLoop));
             return rtn;
         }
 
@@ -50,7 +50,7 @@ namespace TagState_v1
             if (msg != "") MessageBox.Show(msg);
             X_tagBtn.X_Reset(btnWiFiStart);
             clsCom.WifiOn = false;
-            apx.setFuncState(apx.E_FuncState.off, "WiFiSensorScan");
+            apx.setFuncState(apx.E_FuncState.off, nameof(WiFiSensorScan));
             return rtn;
         }
 
@@ -60,7 +60,7 @@ namespace TagState_v1
             dmsA[0]?.Com?.Close();
             if (cntr != null) X_tagBtn.X_Reset(cntr);
             if (taskCM != null && !taskCM.IsCompleted) apx.setFuncState(apx.E_FuncState.stop, "calmove_");    // a running cal sweep stops at its next point
-            apx.setFuncState(apx.E_FuncState.off, "FcalConnect_loop");
+            apx.setFuncState(apx.E_FuncState.off, nameof(FcalConnect_loop));
             return rtn;
         }
 
@@ -129,7 +129,6 @@ namespace TagState_v1
                 await Task.Delay(1000);
                 if (txtSaveDataFile.Text.Length == 0) {chkSaveData.Checked = false; continue;}
 
-                int buffCnt = G_saveDataBuffer.Count();
                 if(G_saveDataBuffer.Count() > 0)
                 {  
                     bool rtn; string str = "";
@@ -185,17 +184,15 @@ namespace TagState_v1
                 }
                 await Task.WhenAll(G_TaskSyncA.Where(task => task != null));
                 bool flgRx = false;
-                int rtn;
                 for (int i = 0; i < dmsA.Length; i++)
                 {
                     if (dmsA[i] == null) continue;
                     flgRx = true;
-                    if (G_TaskSyncA[i].Result.Item1 != 0) {rtn = await WiFiSensor_loopEnd(cntr, dmsA[i].C.serial.ToString()+"/sensor read failed"); return rtn;}
+                    if (G_TaskSyncA[i].Result.Item1 != 0) return await WiFiSensor_loopEnd(cntr, dmsA[i].C.serial.ToString()+"/sensor read failed");
                 }
                 if (flgRx == false)     
                 {
-                    rtn= await WiFiSensor_loopEnd(cntr, "sensor group is null");
-                    return rtn;
+                    return await WiFiSensor_loopEnd(cntr, "sensor group is null");
                 }
                 flgRx = false;
                 for (int i = 0; i < G_lstHistoryRx.Length; i++)
@@ -298,8 +295,7 @@ namespace TagState_v1
                     }
                 }
             }
-            int endRtn = await WiFiSensor_loopEnd(cntr, "", 0);
-            return endRtn;
+            return await WiFiSensor_loopEnd(cntr, "", 0);
         }
 
         async Task<bool> CalmoveEnd(Button btn, clsStage stage, string localName, bool calRtn = false)

@@ -332,14 +332,13 @@ namespace TagState_v1
 
             if (!await stage.Init(cmbFcal_stage, clsStage.E_stageType.AIR)) return await CalmoveEnd(btn, stage, localName, false);
 
-            dmsA[0].CalDistL = util.calArrayUOM(dmsA[0].C.uom.Val, 0, txtFcal_Range.X_toDbl("range error", 1d, 0.1, 100d), (int)txtFcal_Pnts.X_toInt("pnt cnt error", 51));
+            dmsA[0].CalDistL = util.calArrayUOM(dmsA[0].C.uom.Val, 0, txtFcal_Range.X_toDbl("range error", 1d, 0.1, 100d), txtFcal_Pnts.X_toInt("pnt cnt error", 51));
             dmsA[0].CalConfirmErrL = new List<clsUOM.DistUOM>();
 
-            bool rtn = await stage.Home();
+            await stage.Home();
             var rtnMP = MessageBox.Show("Move to end point", "", MessageBoxButtons.YesNo);
             if (rtnMP == DialogResult.Yes)
             {
-                clsUOM.DistUOM pnt = dmsA[0].CalDistL.Last();
                 clsUOM.DistUOM midPnt = dmsA[0].CalDistL[dmsA[0].CalDistL.Count / 2];
 
                 await stage.GotoDist(midPnt);
@@ -423,12 +422,11 @@ namespace TagState_v1
                 for (int i = 0; i < 99 && dmsA[0].getTcal; i++) await Task.Delay(10);
                 if (dmsA[0].getTcal) MessageBox.Show("getTcalReq: false");
 
-                clsT t = (clsT)dmsA[0].Tcal;
-                bool rtnSig = dmsA[0].sigToDist(ref t, dmsA[0].CalNew);
+                clsT t = dmsA[0].Tcal;
+                dmsA[0].sigToDist(ref t, dmsA[0].CalNew);
 
                 clsUOM.DistUOM stageDist = await stage.ReadDist();
-                var errN = stageDist - t.distnC;
-                var err = errN;
+                var err = stageDist - t.distnC;
                 txtFcal_err.AppendText(stageDist.ToStr(clsUOM.E_UOM.mm, 8) + " : " + t.distnC.ToStr(clsUOM.E_UOM.mm, 8) + " : " + err.ToStr(clsUOM.E_UOM.mm, 8) + "\r\n");
 
                 dmsA[0].CalConfirmL.Add(t);
@@ -447,7 +445,7 @@ namespace TagState_v1
         async private void btnFcalConnect_Click(object sender, EventArgs e)
         {
 
-            int rtn = await FcalConnect_loop(btnFcalConnect);
+            await FcalConnect_loop(btnFcalConnect);
 
         }
 
