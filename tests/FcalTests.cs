@@ -41,7 +41,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J10_ConnectShowsLiveValuesOfTheStagePosition_AndTheCalChart()
+        public void ConnectShowsLiveValuesOfTheStagePosition_AndTheCalChart()
         {
             FormHost.Run(async f =>
             {
@@ -63,7 +63,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J11_TestSweepsTheStage_BuildsAndSendsTheNewCalTable()
+        public void TestSweepsTheStage_BuildsAndSendsTheNewCalTable()
         {
             FormHost.Run(async f =>
             {
@@ -84,7 +84,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J11_ConnectStoppedMidSweep_EndsTheSweepToo()
+        public void ConnectStoppedMidSweep_EndsTheSweepToo()
         {
             FormHost.Run(async f =>
             {
@@ -99,7 +99,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J10_NoSensorOnThePort_DmsNotResponding()
+        public void NoSensorOnThePort_DmsNotResponding()
         {
             FormHost.Run(async f =>
             {

@@ -8,7 +8,7 @@ namespace Tests
     public class MainWindowTests
     {
         [Fact]
-        public void J1_StartShowsTheFiveTabs()
+        public void StartShowsTheFiveTabs()
         {
             FormHost.Run(async f =>
             {
@@ -21,7 +21,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J2_MenuSelectsTabs_DesktopModeHidesMenu_ExitAsks()
+        public void MenuSelectsTabs_DesktopModeHidesMenu_ExitAsks()
         {
             FormHost.Run(async f =>
             {

@@ -30,7 +30,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J7_DisplayShowsTheRows_TareResets_StandbyPausesAndResumes_SecondClickStops()
+        public void DisplayShowsTheRows_TareResets_StandbyPausesAndResumes_SecondClickStops()
         {
             FormHost.Run(async f =>
             {
@@ -65,7 +65,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J7_GraphPlotsTheCheckedRows_ConfigWritesGainToTheSensor()
+        public void GraphPlotsTheCheckedRows_ConfigWritesGainToTheSensor()
         {
             FormHost.Run(async f =>
             {
@@ -89,7 +89,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J8_SaveDataWritesHeaderAndRows_FilterKeepsOnlyValidRows()
+        public void SaveDataWritesHeaderAndRows_FilterKeepsOnlyValidRows()
         {
             string file = Path.Combine(FormHost.Dir, "save.txt");
             FormHost.Run(async f =>
@@ -125,7 +125,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J7_Errors_NoSensorFound_ScanNotRunning()
+        public void Errors_NoSensorFound_ScanNotRunning()
         {
             FormHost.Run(async f =>
             {

@@ -18,7 +18,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J3_ScanListsTheSensorsAndRssi_SecondClickStops()
+        public void ScanListsTheSensorsAndRssi_SecondClickStops()
         {
             FormHost.Run(async f =>
             {
@@ -32,7 +32,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J4_TerminalShowsTheSensorsAnswer_ClearEmptiesIt()
+        public void TerminalShowsTheSensorsAnswer_ClearEmptiesIt()
         {
             FormHost.Run(async f =>
             {
@@ -53,7 +53,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J4_NoSensorKnown_SayesSo()
+        public void NoSensorKnown_SaysSo()
         {
             FormHost.Run(async f =>
             {
@@ -68,7 +68,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J6_APscanListsTheLowBandNetworksOnly()
+        public void APscanListsTheLowBandNetworksOnly()
         {
             FormHost.Run(async f =>
             {
@@ -81,7 +81,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J9_SavedDefaultsComeBackAtTheNextStart()
+        public void SavedDefaultsComeBackAtTheNextStart()
         {
             string data = Path.Combine(FormHost.Dir, "data.txt");
             FormHost.Run(async f =>
