@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 
@@ -35,7 +36,7 @@ namespace TagState_v1
             Task.Delay(100).Wait();
             string recv = (await X_util.X_dqTimed(Com.qRX, 1000)).Trim();
             double rtn = 0;
-            if (!double.TryParse(recv, out rtn)) rtn = 0;
+            if (!double.TryParse(recv, NumberStyles.Float, CultureInfo.InvariantCulture, out rtn)) rtn = 0;
             Freq = rtn;
             return rtn;
         }
@@ -44,7 +45,7 @@ namespace TagState_v1
             if (Freq == freq) return freq;      // No change
             Change_Flag = true;
             freq = Math.Round(freq, 1);
-            string comstr = "FREQ " + freq.ToString("#######0");
+            string comstr = "FREQ " + freq.ToString("#######0.0", CultureInfo.InvariantCulture);
             Com.qTX.Enqueue(comstr);
             Task.Delay(100).Wait();
             var freq_confirm = await Freq_get();
@@ -66,7 +67,7 @@ namespace TagState_v1
             Task.Delay(100).Wait();
             string recv = (await X_util.X_dqTimed(Com.qRX, 1000)).Trim();
             double rtn = 0;
-            if (!double.TryParse(recv, out rtn)) rtn = 0;
+            if (!double.TryParse(recv, NumberStyles.Float, CultureInfo.InvariantCulture, out rtn)) rtn = 0;
             Vpp = rtn;
             return rtn;
         }
@@ -74,7 +75,7 @@ namespace TagState_v1
         {
             if (Vpp == vpp) return vpp;      // No change
             Change_Flag = true;
-            string comstr = "VOLT " + vpp.ToString("#0.00");
+            string comstr = "VOLT " + vpp.ToString("#0.00", CultureInfo.InvariantCulture);
             Com.qTX.Enqueue(comstr);
             Task.Delay(100).Wait();
             var vpp_confirm = await Vpp_get();
@@ -88,7 +89,7 @@ namespace TagState_v1
             Task.Delay(100).Wait();
             string recv = (await X_util.X_dqTimed(Com.qRX, 1000)).Trim();
             double rtn = 0;
-            if (!double.TryParse(recv, out rtn)) rtn = 0;
+            if (!double.TryParse(recv, NumberStyles.Float, CultureInfo.InvariantCulture, out rtn)) rtn = 0;
             Offset = rtn;
             return rtn;
         }
@@ -96,7 +97,7 @@ namespace TagState_v1
         {
             if (Offset == offset) return offset;    // No change
             Change_Flag = true;
-            string comstr = "VOLT:OFFS " + offset.ToString("#0.000");
+            string comstr = "VOLT:OFFS " + offset.ToString("#0.000", CultureInfo.InvariantCulture);
             Com.qTX.Enqueue(comstr);
             await Task.Delay(100);
             var offset_confirm = await Offset_get();
@@ -116,7 +117,7 @@ namespace TagState_v1
 
             await Full_Write(Wr_Freq, Wr_Vpp, Wr_Offset);
 
-            if (Wr_Freq == Freq && Wr_Vpp == Vpp && Wr_Offset == Offset) return 0; // good - write complete
+            if (Math.Abs(Wr_Freq - Freq) < 0.1 && Math.Abs(Wr_Vpp - Vpp) <= 0.01 && Math.Abs(Wr_Offset - Offset) <= 0.01) return 0; // good - write complete, to the digits sent
             return 1; // bad - unknown write error 
         }
         public override async Task<bool> Full_Read()

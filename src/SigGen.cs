@@ -59,8 +59,8 @@ namespace TagState_v1
             bool retBool = true;
             double min = double.NaN;
             double max = double.NaN;
-            double.TryParse(txtMin.Text, out min);
-            double.TryParse(txtMax.Text, out max);
+            if (!double.TryParse(txtMin.Text, out min)) min = double.NaN;
+            if (!double.TryParse(txtMax.Text, out max)) max = double.NaN;
             if (double.IsNaN(max))
             {
                 max = 1;

@@ -2,6 +2,7 @@ using System.Globalization;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using System.Windows.Forms;
 using TagState_v1;
 using Xunit;
 
@@ -52,6 +53,38 @@ namespace Tests
                 Assert.False(scope.CompApprox(-0.25, 0.25));        // a negative setting read back with the wrong sign
             }
             finally { Thread.CurrentThread.CurrentCulture = culture; }
+        }
+
+        [Fact]
+        public void DG1022_FrequencyKeepsItsDecimal_CommandsKeepAPoint_SyncTakesWhatWasSent()
+        {
+            Task<int> sync = Task.Run(() =>
+            {   // on a pool thread: an error box would block it, and the test then fails by time
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");     // a PC whose decimals are commas
+                Rigol_DG1022 gen = new Rigol_DG1022 { Com = new clsCom(), Val_Init = true, Wr_Freq = 1234.56, Wr_Vpp = 1.5, Wr_Offset = 0.25 };
+                foreach (string a in new[] { "1234.6", "1.50", "0.250", "1234.6", "1.50", "0.250" }) gen.Com.qRX.Enqueue(a);
+                Task<int> rtn = gen.Sync();
+                Assert.Contains("FREQ 1234.6", gen.Com.qTX);
+                Assert.Contains("VOLT 1.50", gen.Com.qTX);
+                Assert.Contains("VOLT:OFFS 0.250", gen.Com.qTX);
+                return rtn;
+            });
+            Assert.True(sync.Wait(20000), "error box");
+            Assert.Equal(0, sync.Result);
+        }
+
+        [Fact]
+        public void SigGen_MinMaxThatIsNoNumberKeepsTheSettings()
+        {
+            FormHost.Run(async f =>
+            {   // text boxes live on the form's thread
+                Rigol_DG1022 gen = new Rigol_DG1022 { Vpp = 2, Offset = 1 };
+                TextBox min = new TextBox { Text = "abc" }, max = new TextBox { Text = "3" };
+                Assert.False(gen.SetWrMinMax(min, max));
+                Assert.Equal(2, gen.Wr_Vpp);
+                Assert.Equal(1, gen.Wr_Offset);
+                await Task.Delay(1);
+            });
         }
 
         [Fact]
