@@ -22,7 +22,7 @@ namespace TagState_v1
                 int iLength = (int)(rect.Width * fPercent);
                 Rectangle clipRect = new Rectangle(rect.X, rect.Y, iLength, rect.Height);
 
-                g.FillRectangle(new SolidBrush(this.ForeColor), clipRect);
+                using (SolidBrush brush = new SolidBrush(this.ForeColor)) g.FillRectangle(brush, clipRect);
             }
         }
     }

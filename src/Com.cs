@@ -79,10 +79,12 @@ namespace TagState_v1
 		public clsCom(clsComConnect comcon, bool rxraw = false)
 		{
 			Connect = new clsComConnect(comcon);
+			rxRaw = rxraw;
 		}
 		public clsCom(ComboBox cmb, bool rxraw = false)
 		{
 			Connect = new clsComConnect(cmb);
+			rxRaw = rxraw;
 		}
 		public clsCom() 
 		{ }

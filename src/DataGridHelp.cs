@@ -19,6 +19,7 @@ namespace TagState_v1
 			else dgv.DataSource = ct.Dt;
 			dgv.Columns["Distance"].DefaultCellStyle.Format = "G6";
 			dgv.Columns["Signal"].DefaultCellStyle.Format = "N6";
+			UImodChanged = false;	// binding the table is no user edit
 		}
 		// define statics
 		public static clsDataGrid getClsDataGrid(DataGridView dgv, clsCalTable ct, clsUOM.E_UOM uom, bool allowEdit = false, bool reloadDT = true)

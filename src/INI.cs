@@ -34,7 +34,7 @@ namespace TagState_v1
                 public bool DMMmulti { get; set; } = false;
                 public string GCcom { get; set; } = "";
                 public string scopeCom { get; set; } = "";
-                Scope.E_scopeType scopeType { get; set; } = Scope.E_scopeType.Rigol_2072;
+                public Scope.E_scopeType scopeType { get; set; } = Scope.E_scopeType.Rigol_2072;
                 public string sigGenCom { get; set; } = "";
                 public E_sigGenType sigGenType { get; set; } = E_sigGenType.DG1022;
             }

@@ -439,7 +439,7 @@ namespace TagState_v1
 
                 clsT t = new clsT();
                 t.signal = dms.CalConfirmL[i].signal;
-                dms.sigToDist(ref t, dms.CalNew );
+                if (!dms.sigToDist(ref t, dms.CalNew )) continue;     // no distance to compare
                 DistUOM diff = dms.CalConfirmL[i].calDist - t.distnC;  // measured cal distance - convert -> distance (should be same)
 
                 lst.Add(diff);

@@ -242,6 +242,7 @@ namespace TagState_v1
             angleX = 0;
             angleY = 0;
             batChg = 0;
+            rssi = 0;
         }
     }
 

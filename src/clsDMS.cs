@@ -724,12 +724,13 @@ namespace TagState_v1
                 return false;
             }
             List<string> lstSetLines = C.strBldSetCmd(255, false);   //build up to ~16 lines of 8 each
+            bool Err = false;
             foreach (string line in lstSetLines)
             {
-                await TxRxCLI(line, false);
+                Err |= (await TxRxCLI(line, false)).Err;
             }
-            await GetConfig();                                                //also refreshes the Class and confirms values entered and available in DMS
-            return true;
+            Err |= !await GetConfig();                                        //also refreshes the Class and confirms values entered and available in DMS
+            return !Err;
 
 
         }

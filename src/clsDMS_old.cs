@@ -384,89 +384,89 @@ namespace TagState_v1
                 switch (cli.lstCLI[i++])
                 {
                     case "analog1":
-                        Err = util.strToInt(out Rd.analog1, cli.lstCLI[i]); break;
+                        Err |= !util.strToInt(out Rd.analog1, cli.lstCLI[i]); break;
                     case "analog2":
-                        Err = getInt(cli.lstCLI[i], out Rd.analog2); break;
+                        Err |= getInt(cli.lstCLI[i], out Rd.analog2); break;
                     case "avg":
-                        Err = getInt(cli.lstCLI[i], out Rd.avg); break;
+                        Err |= getInt(cli.lstCLI[i], out Rd.avg); break;
                     case "avgDef":
-                        Err = getInt(cli.lstCLI[i], out Rd.avgDef); break;
+                        Err |= getInt(cli.lstCLI[i], out Rd.avgDef); break;
                     case "calTable":
-                        Err = getInt(cli.lstCLI[i], out Rd.calTable); break;
+                        Err |= getInt(cli.lstCLI[i], out Rd.calTable); break;
                     case "calTable_mod":
-                        Err = getInt(cli.lstCLI[i], out Rd.calTable_mod); break;
+                        Err |= getInt(cli.lstCLI[i], out Rd.calTable_mod); break;
                     case "calTable2":
-                        Err = getInt(cli.lstCLI[i], out Rd.calTable2); break;
+                        Err |= getInt(cli.lstCLI[i], out Rd.calTable2); break;
                     case "dacGain":
-                        Err = getInt(cli.lstCLI[i], out Rd.dacGain); break;
+                        Err |= getInt(cli.lstCLI[i], out Rd.dacGain); break;
                     case "dacOGoffset":
-                        Err = getInt(cli.lstCLI[i], out Rd.dacOGoffset); break;
+                        Err |= getInt(cli.lstCLI[i], out Rd.dacOGoffset); break;
                     case "Dpeak":
-                        Err = getSingle(cli.lstCLI[i], out Rd.Dpeak); break;
+                        Err |= getSingle(cli.lstCLI[i], out Rd.Dpeak); break;
                     case "Dpeak2":
-                        Err = getSingle(cli.lstCLI[i], out Rd.Dpeak2); break;
+                        Err |= getSingle(cli.lstCLI[i], out Rd.Dpeak2); break;
                     case "gain":
-                        Err = getInt(cli.lstCLI[i], out Rd.gain); break;
+                        Err |= getInt(cli.lstCLI[i], out Rd.gain); break;
                     case "gain_mod":
-                        Err = getInt(cli.lstCLI[i], out Rd.gain_mod); break;
+                        Err |= getInt(cli.lstCLI[i], out Rd.gain_mod); break;
                     case "gain2":
-                        Err = getInt(cli.lstCLI[i], out Rd.gain2); break;
+                        Err |= getInt(cli.lstCLI[i], out Rd.gain2); break;
                     case "posCode":
-                        Err = getInt(cli.lstCLI[i], out Rd.posCode); break;
+                        Err |= getInt(cli.lstCLI[i], out Rd.posCode); break;
                     case "potGain":
-                        Err = getInt(cli.lstCLI[i], out Rd.potGain); break;
+                        Err |= getInt(cli.lstCLI[i], out Rd.potGain); break;
                     case "potOGgain":
-                        Err = getInt(cli.lstCLI[i], out Rd.potOGgain); break;
+                        Err |= getInt(cli.lstCLI[i], out Rd.potOGgain); break;
                     case "RCgain":
-                        Err = getInt(cli.lstCLI[i], out Rd.RCgain); break;
+                        Err |= getInt(cli.lstCLI[i], out Rd.RCgain); break;
                     case "RCgain_mod":
-                        Err = getInt(cli.lstCLI[i], out Rd.RCgain_mod); break;
+                        Err |= getInt(cli.lstCLI[i], out Rd.RCgain_mod); break;
                     case "RCgainOverride":
-                        Err = getBool(cli.lstCLI[i], out Rd.RCgainOverride); break;
+                        Err |= getBool(cli.lstCLI[i], out Rd.RCgainOverride); break;
                     case "RSforce":
-                        Err = getBool(cli.lstCLI[i], out Rd.RSforce); break;
+                        Err |= getBool(cli.lstCLI[i], out Rd.RSforce); break;
                     case "setTemp":
-                        Err = getInt(cli.lstCLI[i], out Rd.setTemp);
+                        Err |= getInt(cli.lstCLI[i], out Rd.setTemp);
                         break;
                     /* 1-unknown  2-60DegC  3-55dec  4-50deg   5-45deg    6-40deg 7-35deg 8-30deg 9-25deg    10-20deg 11-15deg 12-10deg  13-5deg 14-0deg*/
                     case "sigGain":
-                        Err = getInt(cli.lstCLI[i], out Rd.sigGain); break;
+                        Err |= getInt(cli.lstCLI[i], out Rd.sigGain); break;
                     case "sign":
-                        Err = getString(cli.lstCLI[i], out Rd.sign); break;
+                        Err |= getString(cli.lstCLI[i], out Rd.sign); break;
                     case "sign_mod":
-                        Err = getString(cli.lstCLI[i], out Rd.sign_mod); break;
+                        Err |= getString(cli.lstCLI[i], out Rd.sign_mod); break;
                     case "sign2":
-                        Err = getString(cli.lstCLI[i], out Rd.sign2); break;
+                        Err |= getString(cli.lstCLI[i], out Rd.sign2); break;
                     case "sigOffset":
-                        Err = getInt(cli.lstCLI[i], out Rd.sigOffset); break;
+                        Err |= getInt(cli.lstCLI[i], out Rd.sigOffset); break;
                     case "TchSelect":
-                        Err = getInt(cli.lstCLI[i], out Rd.TchSelect); break;
+                        Err |= getInt(cli.lstCLI[i], out Rd.TchSelect); break;
                     case "Tformat":
-                        Err = getInt(cli.lstCLI[i], out Rd.Tformat, 255, 0, 255); break;
+                        Err |= getInt(cli.lstCLI[i], out Rd.Tformat, 255, 0, 255); break;
                     case "TformatDef": 
-                        Err = getInt(cli.lstCLI[i], out Rd.TformatDef, 255, 0, 255); break;
+                        Err |= getInt(cli.lstCLI[i], out Rd.TformatDef, 255, 0, 255); break;
                     case "uom":
                         Rd.UOM = clsUOM.UOMstrEnum(cli.lstCLI[i]); break;
                     case "avgMin":
-                        Err = getInt(cli.lstCLI[i], out Ro.avgMin); break;
+                        Err |= getInt(cli.lstCLI[i], out Ro.avgMin); break;
                     case "avgMax":
-                        Err = getInt(cli.lstCLI[i], out Ro.avgMax); break;
+                        Err |= getInt(cli.lstCLI[i], out Ro.avgMax); break;
                     case "bpsRange":
-                        Err = cli.lstCLI[i].strToIntArray_dep(out Ro.bpsRange); break;
+                        Err |= cli.lstCLI[i].strToIntArray_dep(out Ro.bpsRange); break;
                     case "calTableMax":
-                        Err = getInt(cli.lstCLI[i], out Ro.calTableMax); break;
+                        Err |= getInt(cli.lstCLI[i], out Ro.calTableMax); break;
                     case "calTableMax_mod":
-                        Err = getInt(cli.lstCLI[i], out Ro.calTableMax_mod); break;
+                        Err |= getInt(cli.lstCLI[i], out Ro.calTableMax_mod); break;
                     case "chCnt":
-                        Err = getInt(cli.lstCLI[i], out Ro.chCnt); break;
+                        Err |= getInt(cli.lstCLI[i], out Ro.chCnt); break;
                     case "cmdLenMax":
-                        Err = getInt(cli.lstCLI[i], out Ro.cmdLenMax); break;
+                        Err |= getInt(cli.lstCLI[i], out Ro.cmdLenMax); break;
                     case "cmdLenMax_mod":
-                        Err = getInt(cli.lstCLI[i], out Ro.cmdLenMax_mod); break;
+                        Err |= getInt(cli.lstCLI[i], out Ro.cmdLenMax_mod); break;
                     case "fwVer":
-                        Err = getSingle(cli.lstCLI[i], out Ro.fwVer); break;
+                        Err |= getSingle(cli.lstCLI[i], out Ro.fwVer); break;
                     case "fwVer_mod":
-                        Err = getSingle(cli.lstCLI[i], out Ro.fwVer_mod); break;
+                        Err |= getSingle(cli.lstCLI[i], out Ro.fwVer_mod); break;
                     case "HWcode":
                         Ro.HWcode = Ro.HWcodeConvert(cli.lstCLI[i]); break;
                     case "HWcode_mod":
@@ -474,13 +474,13 @@ namespace TagState_v1
                     case "RCDcode":
                         Ro.RCDcode = cli.lstCLI[i].ToUpper() == "D" ? DMSro.E_RCDcode.D : DMSro.E_RCDcode.RC; break;
                     case "sampleClkPer":
-                        Err = getSingle(cli.lstCLI[i], out Ro.sampleClkPer); break;
+                        Err |= getSingle(cli.lstCLI[i], out Ro.sampleClkPer); break;
                     case "serial":
-                        Err = getInt(cli.lstCLI[i], out Ro.serial); break;
+                        Err |= getInt(cli.lstCLI[i], out Ro.serial); break;
                     case "serial_mod":
-                        Err = getInt(cli.lstCLI[i], out Ro.serial_mod); break;
+                        Err |= getInt(cli.lstCLI[i], out Ro.serial_mod); break;
                     case "snrMax":
-                        Err = getInt(cli.lstCLI[i], out Ro.snrMax); break;
+                        Err |= getInt(cli.lstCLI[i], out Ro.snrMax); break;
                 }
             }
             Wr.Copy(Rd);

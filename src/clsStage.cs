@@ -49,7 +49,7 @@ namespace TagState_v1
             if (Warn) dres = MessageBox.Show("Stage will now move to home position." +
                 "\r\nLoosen sensor tip to prevent damage.", "", MessageBoxButtons.OKCancel);
             if (dres == DialogResult.Cancel) return false;
-            await HomeX();
+            if (!await HomeX()) return false;
             if (MaxDist > 0)
             {
                 dres = MessageBox.Show("Move to Max Distance?", "", MessageBoxButtons.YesNoCancel);
@@ -61,7 +61,7 @@ namespace TagState_v1
                     dres = MessageBox.Show("Stage will now move to home position.\r\nLoosen sensor tip to prevent damage." +
                         "\r\nStage distance = " + MaxStop.ToString("###,##0.000"), "", MessageBoxButtons.OKCancel);
                     if (dres == DialogResult.Cancel) return false;
-                    await HomeX();
+                    if (!await HomeX()) return false;
                 }
             }
             return true;
@@ -81,7 +81,7 @@ namespace TagState_v1
                     Com.Write("PFBOFF 0\r");
                     await Task.Delay(10);
                     stageOK = await Com.SendExpect("MA 0 3 1\r", "!", Waitms);
-                    if (!stageOK) MessageBox.Show("stage did not respond (H1)");
+                    if (!stageOK) { MessageBox.Show("stage did not respond (H1)"); return false; }
                     AirX_mI = 0;
                     break;
                 case E_stageType.none: break;

@@ -100,7 +100,7 @@ namespace TagState_v1
             Int32 iVal;
             if (!Int32.TryParse(str, out iVal))
             {
-                val = false;
+                val = defVal;
                 return false;
             }
             val = iVal != 0;
@@ -412,7 +412,7 @@ namespace TagState_v1
             int i = 0;
             while (i < b.Length)
             {
-                if (b[i] == '\\')
+                if (b[i] == '\\' && i + 1 < b.Length)     // a last lone backslash is kept as it is
                 {
                     i++;
                     if (b[i] == '\\') ret.Add((byte)'\\');

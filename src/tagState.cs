@@ -267,6 +267,7 @@ namespace TagState_v1
          TagCmb tc = X_getTagCmb(c);
          if(!enabled)
          {
+            if(tc.TxtCover != null) X_enabled(c, true);   // one cover at a time
             tc.TxtCover = new TextBox{Multiline = true, Size = new Size(c.Width,c.Height), Location = new Point(c.Location.X,c.Location.Y), Text = c.Text, ReadOnly = true, BackColor = c.BackColor, BorderStyle = BorderStyle.FixedSingle};
             c.Parent.Controls.Add(tc.TxtCover);
             tc.TxtCover.BringToFront();
@@ -275,6 +276,8 @@ namespace TagState_v1
          else
          {
             c.Parent.Controls.Remove(tc.TxtCover);
+            tc.TxtCover?.Dispose();
+            tc.TxtCover = null;
          }
       }
 
@@ -516,6 +519,7 @@ namespace TagState_v1
       public static void X_Clear<T>(this System.Collections.Concurrent.ConcurrentQueue<T> queue, int maxSize = 0)
       {
          T temp;
+         if(queue.Count <= maxSize) return;
          while(queue.TryDequeue(out temp))
          {
             if(queue.Count <= maxSize) return;

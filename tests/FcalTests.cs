@@ -19,7 +19,7 @@ namespace Tests
         }
 
         /// connects, then starts a 6 point sweep over 10 mm into slot 3
-        static async Task<ComboBox> StartSweep(frmDMS f)
+        static async Task<ComboBox> StartSweep(frmDMS f, bool toEnd = false)
         {
             await Ports(f, "/dev/ttyUSB0", "/dev/ttyUSB1");
             f.Get<TextBox>("txtFcal_Range").Text = "10";
@@ -35,13 +35,19 @@ namespace Tests
             Task<bool> home = FormHost.AnswerMessageBox("Stage will now move to home position");
             f.Press("btnFcal_test");
             Assert.True(await home);
-            Assert.True(await FormHost.AnswerMessageBox("Move to end point", DialogResult.No));
+            Assert.True(await FormHost.AnswerMessageBox("Move to end point", toEnd ? DialogResult.Yes : DialogResult.No));
+            if (toEnd)
+            {   // the stage stops at the range's end, then goes home again
+                Label dist = f.Get<Label>("lblFcal_distnC");
+                Assert.True(await FormHost.Until(() => Math.Abs(dist.Num() - 10) < 0.05, 30000), dist.Text);
+                Assert.True(await FormHost.AnswerMessageBox("Stage will now move to home position"));
+            }
             Assert.True(await FormHost.AnswerMessageBox("Start Cal", DialogResult.OK));
             return cals;
         }
 
         [Fact]
-        public void ConnectShowsLiveValuesOfTheStagePosition_AndTheCalChart()
+        public void ConnectShowsLiveValuesOfTheStagePosition_AndTheCalChart_AStageThatDoesNotHomeStaysWhereItWas()
         {
             FormHost.Run(async f =>
             {
@@ -50,6 +56,13 @@ namespace Tests
                 Assert.True(await stage.Init(f.Get<ComboBox>("cmbFcal_stage"), clsStage.E_stageType.AIR));
                 Assert.True(await stage.GotoDist(5, clsUOM.E_UOM.mm));
                 stage.Com.Close();
+                await Ports(f, "/dev/ttyUSB0", "/dev/ttyUSB0");    // the sensor gives no stage answer
+                Assert.True(await stage.Init(f.Get<ComboBox>("cmbFcal_stage"), clsStage.E_stageType.AIR));
+                Task<bool> box = FormHost.AnswerMessageBox("stage did not respond (H1)", DialogResult.OK, 20000);
+                Assert.False(await stage.HomeX());
+                Assert.True(await box);
+                Assert.Equal(5, (await stage.ReadDist()).ToDbl(clsUOM.E_UOM.mm), 3);
+                stage.Com.Close();
 
                 f.Press("btnFcalConnect");
                 Label dist = f.Get<Label>("lblFcal_distnC");
@@ -57,8 +70,16 @@ namespace Tests
                 Assert.Equal(24, f.Get<ComboBox>("cmbFcal_cals").Items.Count);
                 Assert.Equal(2, f.Get<System.Windows.Forms.DataVisualization.Charting.Chart>("chtFCal").Series.Count);   // signal and SNR
                 Assert.Matches(@"^\d+:\d", f.Get<Label>("lblStatus").Text);      // reads : reads per second
+                Assert.Empty(f.Field<clsDMS[]>("dmsA")[0].Com.qRXraw);            // its port keeps no raw bytes
                 f.Press("btnFcalConnect");
                 Assert.True(await FormHost.Until(() => apx.getFuncState("FcalConnect_loop") == apx.E_FuncState.off));
+
+                clsDMS two = new clsDMS { CalNew = new clsCalTable() };     // a table of two points converts nothing
+                two.CalNew.AddPnt(0, clsUOM.E_UOM.mm, -60, 20);
+                two.CalNew.AddPnt(4, clsUOM.E_UOM.mm, -50, 40);
+                two.CalConfirmL.Add(new clsT { signal = -55 });
+                f.Field<clsChart>("G_chtFcal").DisplayConfirm(two);
+                Assert.DoesNotContain(f.Get<System.Windows.Forms.DataVisualization.Charting.Chart>("chtFCal").Series, s => s.Points.Count > 0);
             });
         }
 
@@ -88,7 +109,7 @@ namespace Tests
         {
             FormHost.Run(async f =>
             {
-                await StartSweep(f);
+                await StartSweep(f, true);
                 Assert.True(await FormHost.Until(() => f.Get<TextBox>("txtFcal_status").Text == "cal:1", 30000));
                 f.Press("btnFcalConnect");
                 Assert.True(await FormHost.Until(() => apx.getFuncState("FcalConnect_loop") == apx.E_FuncState.off));

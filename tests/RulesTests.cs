@@ -57,7 +57,7 @@ namespace Tests
         }
 
         [Fact]
-        public void TargetPacket_AngleFromGravity_MalformedPacketRejected()
+        public void TargetPacket_AngleFromGravity_MalformedPacketRejected_AMissingRssiIsNotTheLastOne()
         {
             clsConfig C = new clsConfig();
             C.listToConfig(util.lineSplit("getConfig snrMax 255"));
@@ -66,6 +66,9 @@ namespace Tests
             Assert.Equal(180, t.angleX, 6);
             Assert.Equal(20, t.snr100, 6);
             Assert.Equal(2, t.listToT(util.lineSplit("T signal"), E_UOM.mm, C));
+            t.listToT(util.lineSplit("T signal -45 rssi -50"), E_UOM.mm, C);
+            t.listToT(util.lineSplit("T signal -45"), E_UOM.mm, C);
+            Assert.Equal(0, t.rssi);
         }
 
         [Fact]
@@ -78,6 +81,7 @@ namespace Tests
             INI.getINI();
             Assert.Equal(7, INI.Vals.wDMS.row1Serial);
             Assert.Contains("\"row1Serial\": 7", File.ReadAllText(INI.INIfileName));
+            Assert.Contains("\"scopeType\"", File.ReadAllText(INI.INIfileName));
             File.Delete(INI.INIfileName);
             INI.Vals = new INI.clsINIvals();
         }
@@ -140,13 +144,23 @@ namespace Tests
         }
 
         [Fact]
-        public void Util_FirstPointOmitted_NoMatchingControlGivesTheDefault()
+        public void Util_FirstPointOmitted_NoMatchingControlOrBoolGivesTheDefault_ALastBackslashIsKept_OneComboCover()
         {
             Assert.Equal(new[] { 6.0, 10.0 }, util.calArray(2, 10, 3, true, false, true));
+            Assert.True(util.strToBool("x", true));
+            Assert.Equal(new[] { (byte)'a', (byte)'\\' }, util.QuotedBin("a\\"));
             FormHost.Run(async f =>
             {   // controls live on the form's thread only
                 TabPage tab = f.Get<TabPage>("tabConfig");
                 Assert.Same(tab, util.FindCntr(tab, "lbl", "_none", tab));
+                ComboBox cmb = f.Get<ComboBox>("cmbConfig_avg");
+                cmb.X_enabled(false);
+                TextBox first = cmb.X_getTagCmb().TxtCover;
+                cmb.X_enabled(false);
+                Assert.True(first.IsDisposed);
+                Assert.Single(tab.Controls.OfType<TextBox>(), t => t.Location == cmb.Location);
+                cmb.X_Reset();
+                Assert.DoesNotContain(tab.Controls.OfType<TextBox>(), t => t.Location == cmb.Location);
                 await Task.Delay(1);
             });
         }
@@ -210,9 +224,28 @@ namespace Tests
 
             dms = new clsDMS_old();
             dms.Com.openState = clsCom.E_OpenState.Open;
+            dms.Com.qRX.Enqueue("getConfig avg x gain 5");
+            Assert.False(await dms.GetConfig());        // a bad field is not undone by the good ones after it
+            dms.Com.qRX.Enqueue("getConfig analog1 7");
+            Assert.True(await dms.GetConfig());
+            dms = new clsDMS_old();
+            dms.Com.openState = clsCom.E_OpenState.Open;
             foreach (string a in new[] { "getConfig calTableMax 24", "x", "x", "x", "x" }) dms.Com.qRX.Enqueue(a);
             Assert.False(await dms.DMSsynchronize());
             Assert.False(dms.calsInitialized);
+        }
+
+        [Fact]
+        public async Task Dms_AConfigWriteNotAnsweredOrNotReadBackFails()
+        {
+            foreach (string[] answers in new[] { new[] { "", "", "getConfig gain 55" }, new[] { "setConfig gain 55", "", "" } })
+            {
+                clsDMS dms = new clsDMS { configInitialized = true };       // no port: the test answers through the queues
+                dms.C.listToConfig(util.lineSplit("getConfig gain 100"));
+                dms.C.gain.ValW = 55;
+                foreach (string a in answers) dms.Com.qRX.Enqueue(a);
+                Assert.False(await dms.SetConfig());
+            }
         }
 
         [Fact]
@@ -229,6 +262,7 @@ namespace Tests
                 for (int i = 0; i < 3; i++) cal.AddPnt(i * 4, E_UOM.mm, -60 + i * 10, 20);
                 clsDataGrid grid = clsDataGrid.getClsDataGrid(dgv, cal, E_UOM.mm, true);
                 Assert.NotNull(dgv.DataSource);
+                Assert.False(grid.UImodChanged);        // binding is no user edit
                 dgv.CurrentCell = dgv.Rows[dgv.Rows.Count - 1].Cells[0];
                 grid.DeleteRow(dgv);
                 Assert.Equal(4, dgv.Rows.Count);        // three points and the blank row

@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using TagState_v1;
@@ -89,15 +91,21 @@ namespace Tests
         }
 
         [Fact]
-        public void SaveDataWritesHeaderAndRows_FilterKeepsOnlyValidRows()
+        public void SaveDataWritesHeaderAndRows_FilterKeepsOnlyValidRows_AFailedWriteKeepsItsRows()
         {
             string file = Path.Combine(FormHost.Dir, "save.txt");
             FormHost.Run(async f =>
             {
-                f.Get<TextBox>("txtSaveDataFile").Text = file;
+                CheckBox save = f.Get<CheckBox>("chkSaveData");
+                f.Get<TextBox>("txtSaveDataFile").Text = Path.Combine(FormHost.Dir, "none", "save.txt");   // a folder that is not there
                 f.Get<CheckBox>("chkConfigFilterDataToFile").Checked = true;
-                f.Get<CheckBox>("chkSaveData").Checked = true;
+                save.Checked = true;
+                Task<bool> failed = FormHost.AnswerMessageBox("save data failed", DialogResult.OK, 30000);
                 await StartRun(f, "101", "0");
+                Assert.True(await failed);
+                Assert.False(save.Checked);
+                f.Get<TextBox>("txtSaveDataFile").Text = file;
+                save.Checked = true;            // the rows of the failed write, header first, come with the next
                 Assert.True(await FormHost.Until(() => File.Exists(file) && File.ReadAllLines(file).Length > 4));
                 string[] lines = File.ReadAllLines(file);
                 Assert.StartsWith("Start\t", lines[0]);
@@ -125,7 +133,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Errors_NoSensorFound_ScanNotRunning()
+        public void Errors_NoSensorFound_ScanNotRunning_ASilentSensorsErrorIsShown()
         {
             FormHost.Run(async f =>
             {
@@ -138,6 +146,18 @@ namespace Tests
                 await StartRun(f, "999", "0");
                 Assert.True(await box);
                 Assert.True(await FormHost.Until(() => f.Get<Button>("btnWiFiStart").Enabled));
+
+                using (UdpClient mute = new UdpClient(new IPEndPoint(IPAddress.Parse("127.0.0.9"), clsCom.TxPort)))
+                {   // a sensor that gave its serial, then answers nothing: the message says why
+                    byte[] hello = System.Text.Encoding.ASCII.GetBytes("getConfig serial 555");
+                    mute.Send(hello, hello.Length, new IPEndPoint(IPAddress.Loopback, clsCom.RxPort));
+                    Assert.True(await FormHost.Until(() => f.Get<ListBox>("lsbAvail_IP").Items.Count == 3));
+                    box = FormHost.AnswerMessageBox("GetTarget failed", DialogResult.OK, 30000);
+                    f.Get<TextBox>("txtWifiSnR1").Text = "555";
+                    f.Press("btnWifiSensorStart");
+                    Assert.True(await box);
+                    Assert.True(await FormHost.Until(() => f.Get<Button>("btnWiFiStart").Enabled, 30000));
+                }
                 await f.StopScan();
             });
         }

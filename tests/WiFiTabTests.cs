@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using TagState_v1;
@@ -18,10 +20,21 @@ namespace Tests
         }
 
         [Fact]
-        public void ScanListsTheSensorsAndRssi_SecondClickStops()
+        public void ScanListsTheSensorsAndRssi_SecondClickStops_APortInUseStopsItAtOnce()
         {
             FormHost.Run(async f =>
             {
+                Label status = f.Get<Label>("lblStatus2");
+                string before = status.Text;
+                using (Socket s = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp) { ExclusiveAddressUse = true })
+                {   // another program has the port
+                    s.Bind(new IPEndPoint(IPAddress.Any, clsCom.RxPort));
+                    Task<bool> box = FormHost.AnswerMessageBox("WiFi loop failed to start");
+                    f.Press("btnWiFiStart");
+                    Assert.True(await box);
+                    await Task.Delay(300);
+                    Assert.Equal(before, status.Text);
+                }
                 await f.StartScan();
                 string[] names = f.Get<ListBox>("lsbAvail_IP").Items.Cast<object>().Select(o => o.ToString()).OrderBy(n => n).ToArray();
                 Assert.Equal(new[] { "101 127.0.0.2", "102 127.0.0.3" }, names);

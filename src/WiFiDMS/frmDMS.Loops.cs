@@ -103,8 +103,8 @@ namespace TagState_v1
                     {
                         if (dmsA[i].ErrorQ.TryDequeue(out var statErr))
                             sb.Append("\r\n" + statErr.Item1.ToString() + "/" + statErr.ToString());
-                        X_util.X_Clear(dmsA[i].ErrorQ);
                     }
+                    X_util.X_Clear(dmsA[i].ErrorQ);
                 }
                 MessageBox.Show(sb.ToString());
             }
@@ -132,7 +132,6 @@ namespace TagState_v1
                 if(G_saveDataBuffer.Count() > 0)
                 {  
                     bool rtn; string str = "";
-                    sb.Clear();
                     while (G_saveDataBuffer.Count() > 0)
                     {
                         rtn = G_saveDataBuffer.TryDequeue(out str);
@@ -140,7 +139,8 @@ namespace TagState_v1
                         sb.Append(str + "\r\n");
                         str = null;
                     }
-                    System.IO.File.AppendAllText(txtSaveDataFile.Text, sb.ToString());
+                    try { System.IO.File.AppendAllText(txtSaveDataFile.Text, sb.ToString()); sb.Clear(); }
+                    catch (Exception ex) { chkSaveData.Checked = false; MessageBox.Show("save data failed: " + ex.Message); }   //rows stay in sb for the next write
                 }
             }
         }

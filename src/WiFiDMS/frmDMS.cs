@@ -84,7 +84,7 @@ namespace TagState_v1
             X_tagBtn.X_BackColor(btnWiFiStart, util.Colors.Green);
             Task<bool> TaskRtn = clsCom.StartUdpQ(WiFiDataUpdate);
             for (int i = 0; i < 10 && !clsCom.WifiOn; i++) await Task.Delay(9);
-            if (!clsCom.WifiOn) WiFiSensorScanEnd("WiFi loop failed to start", -1);
+            if (!clsCom.WifiOn) return WiFiSensorScanEnd("WiFi loop failed to start", -1);
 
             System.Diagnostics.Stopwatch sw = System.Diagnostics.Stopwatch.StartNew();
             if (clsCom.NetPack != null) lblStatus2.Text = "rssi:" + clsCom.NetPack.SignalStrength;
@@ -339,9 +339,9 @@ namespace TagState_v1
             var rtnMP = MessageBox.Show("Move to end point", "", MessageBoxButtons.YesNo);
             if (rtnMP == DialogResult.Yes)
             {
-                clsUOM.DistUOM midPnt = dmsA[0].CalDistL[dmsA[0].CalDistL.Count / 2];
+                clsUOM.DistUOM endPnt = dmsA[0].CalDistL[dmsA[0].CalDistL.Count - 1];
 
-                await stage.GotoDist(midPnt);
+                await stage.GotoDist(endPnt);
                 await stage.Home();
             }
 
