@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
@@ -98,6 +100,14 @@ namespace Tests
             f.Press("btnWiFiStart");
             Assert.True(await Until(() => !clsCom.WifiOn));
             await Task.Delay(200);
+        }
+
+        /// a UDP port held as another program would: binds only where no other socket has it (the program's own sockets share it)
+        public static Socket HoldPort(int port)
+        {
+            Socket s = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp) { ExclusiveAddressUse = true };
+            s.Bind(new IPEndPoint(IPAddress.Any, port));
+            return s;
         }
 
         /// a label's number, NaN before it shows one

@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
@@ -188,14 +187,8 @@ namespace Tests
             await Task.Delay(100);
             clsWifi.WifiOn = false;
             Assert.True(await loop);
-            Func<int, Socket> hold = port =>
-            {   // binds only where no other socket has the port (the program's own sockets share it)
-                Socket s = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp) { ExclusiveAddressUse = true };
-                s.Bind(new IPEndPoint(IPAddress.Any, port));
-                return s;
-            };
-            hold(clsWifi.RxPort).Close();
-            using (hold(clsCom.RxPort))
+            FormHost.HoldPort(clsWifi.RxPort).Close();
+            using (FormHost.HoldPort(clsCom.RxPort))
             {
                 await Assert.ThrowsAsync<SocketException>(() => clsCom.StartUdpQ());
                 Assert.False(clsCom.WifiOn);

@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using TagState_v1;
@@ -26,9 +24,8 @@ namespace Tests
             {
                 Label status = f.Get<Label>("lblStatus2");
                 string before = status.Text;
-                using (Socket s = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp) { ExclusiveAddressUse = true })
+                using (FormHost.HoldPort(clsCom.RxPort))
                 {   // another program has the port
-                    s.Bind(new IPEndPoint(IPAddress.Any, clsCom.RxPort));
                     Task<bool> box = FormHost.AnswerMessageBox("WiFi loop failed to start");
                     f.Press("btnWiFiStart");
                     Assert.True(await box);
