@@ -131,7 +131,7 @@ namespace TagState_v1
                     int TempI = (int)(mI * -1270);
                     bool stageOK = await Com.SendExpect("MA " + TempI.ToString("#######0") + " 3 1\r", "!", Waitms);
                     if (!stageOK) MessageBox.Show("stage did not respond");
-                    AirX_mI = mI;
+                    if (stageOK) AirX_mI = mI;
                     return stageOK;
 
                 case E_stageType.none:

@@ -47,7 +47,7 @@ namespace Tests
         }
 
         [Fact]
-        public void ConnectShowsLiveValuesOfTheStagePosition_AndTheCalChart_AStageThatDoesNotHomeStaysWhereItWas()
+        public void ConnectShowsLiveValuesOfTheStagePosition_AndTheCalChart_AStageThatDoesNotAnswerStaysWhereItWas()
         {
             FormHost.Run(async f =>
             {
@@ -60,6 +60,9 @@ namespace Tests
                 Assert.True(await stage.Init(f.Get<ComboBox>("cmbFcal_stage"), clsStage.E_stageType.AIR));
                 Task<bool> box = FormHost.AnswerMessageBox("stage did not respond (H1)", DialogResult.OK, 20000);
                 Assert.False(await stage.HomeX());
+                Assert.True(await box);
+                box = FormHost.AnswerMessageBox("stage did not respond", DialogResult.OK, 20000);
+                Assert.False(await stage.GotoDist(8, clsUOM.E_UOM.mm));     // nor moves
                 Assert.True(await box);
                 Assert.Equal(5, (await stage.ReadDist()).ToDbl(clsUOM.E_UOM.mm), 3);
                 stage.Com.Close();
